@@ -1,0 +1,6 @@
+public class BattleRewardData
+{
+	public int id;
+	public int type;
+	public int num;
+}

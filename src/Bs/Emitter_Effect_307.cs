@@ -1,0 +1,69 @@
+using UnityEngine;
+
+namespace Bs
+{
+    public class Emitter_Effect_307 : BaseEffect
+    {
+        public override void ExecuteSkill(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
+        {
+            AttributeComponent attr = source.GetComponent<AttributeComponent>();
+            BulletComponent bullets = source.GetComponent<BulletComponent>();
+            IndicateComponent indicate = source.GetComponent<IndicateComponent>();
+            MoveComponent move = source.GetComponent<MoveComponent>();
+            BuffComponent buffs = source.GetComponent<BuffComponent>();
+            HeroModelComponent pos = source.GetComponent<HeroModelComponent>();
+
+            BulletEntity bullet = new BulletEntity(source, skill, effect);
+            bullet.lifeTime = bullet.config.Time;
+            bullet.commit();
+            ((AttributeComponent)bullet.GetComponent<AttributeComponent>()).attack.roleValue = attr.attackValue;
+            MoveComponent bullet_move= bullet.GetComponent<MoveComponent>();
+            bullet_move.forward = move.forward;
+            // The bullet spawns at the target point. It then either chases the first skill target
+            // or stays where it is for the configured Time.
+            bullet_move.pos = skill.targetPoint;
+            bullet_move.commit();
+            bullet.commit();
+            bullets.addBullet(bullet);
+            bullets.commit();
+
+            //记录目标  
+            if (skill.skillTarget.Count > 0)
+            {
+                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).perFrameAngle = bullet.config.RotateAngle;
+                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).target = skill.skillTarget[0];
+                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).isComplete = false;
+                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).duration = bullet.lifeTime;
+                bullet.AddAction(bullet.GetAction<TraceMoveAction>());
+            }
+            else
+            {
+                ((KeepPosAction)bullet.GetAction<KeepPosAction>()).isComplete = false;
+                ((KeepPosAction)bullet.GetAction<KeepPosAction>()).duration = bullet.lifeTime;
+                bullet.AddAction(bullet.GetAction<KeepPosAction>());
+            }
+            GetBuffByEffect(source, (BaseEntity)bullet, skill,  effect);
+            for (int i = 0; i < buffs.buffs.Count; i++)
+            {
+                if (buffs.buffs[i].config.Occasion == ExecuteTime.ATTACK_BEFORE)
+                {
+                    SkillExecutor.ExecuteBuff(source, (BaseEntity)bullet, buffs.buffs[i]);
+                }
+            }
+         
+            return;
+         
+            
+        }
+
+        public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
+        {
+
+        }
+
+        private void ExecuteToTarget(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
+        {
+
+        }
+    }
+}

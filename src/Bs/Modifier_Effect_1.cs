@@ -1,0 +1,36 @@
+namespace Bs
+{
+    public class Modifier_Effect_1 : BaseEffect
+    {
+        public override void ExecuteSkill(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
+        {            
+            // Attack bonus is a percentage of the base (role plus equipment) attack. Skill and
+            // buff bonuses go to separate slots so buff removal cannot undo a skill bonus.
+            if (!ValidTarget(source, (BaseEntity)target, effect))
+                return;
+            AttributeComponent data = target.GetComponent<AttributeComponent>();
+            float temp = GetFinalValue(data.attack.roleValue + data.attack.equipValue, effect, skill.level);
+            data.attack.skillValue += temp;
+            data.attack.commit();
+        }
+        
+        public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
+        {
+            if (!ValidTarget(source, (BaseEntity)target, effect))
+                return;
+            AttributeComponent data = target.GetComponent<AttributeComponent>();
+            float temp = GetFinalValue(data.attack.roleValue + data.attack.equipValue, effect, skill.level);
+            data.attack.buffValue += temp;
+            data.attack.commit();
+        }
+        public override void RemoveBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
+        {
+            AttributeComponent data = target.GetComponent<AttributeComponent>();
+            // The bonus is recomputed from the current base attack. If role or equipment attack
+            // changed while the buff was active, the amount removed differs from the amount added.
+            float temp = GetFinalValue(data.attack.roleValue + data.attack.equipValue, effect, skill.level);
+            data.attack.buffValue -= temp;
+            data.attack.commit();
+        }
+    }
+}

@@ -1,0 +1,40 @@
+namespace Bs
+{
+    public class Modifier_Effect_10 : BaseEffect
+    {
+        public override void ExecuteSkill(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
+        {            
+            if (!ValidTarget(source, (BaseEntity)target, effect))
+                return;
+
+            AttributeComponent data = target.GetComponent<AttributeComponent>();
+            // Crit bonus is scaled from role plus equipment crit. The skill bonus goes to
+            // skillValue and the buff bonus to buffValue.
+            float temp = GetFinalValue(data.critical.roleValue + data.critical.equipValue, effect, skill.level);
+            data.critical.skillValue += temp;
+            data.critical.commit();
+        }
+        
+        public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
+        {
+            if (!ValidTarget(source, (BaseEntity)target, effect))
+                return;
+
+            AttributeComponent data = target.GetComponent<AttributeComponent>();
+            float temp = GetFinalValue(data.critical.roleValue + data.critical.equipValue, effect, skill.level);
+            data.critical.buffValue += temp;
+            data.critical.commit();
+        }
+        
+        public override void RemoveBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
+        {
+
+            AttributeComponent data = target.GetComponent<AttributeComponent>();
+            // The removed amount is recomputed from current base crit and matches the added amount
+            // only if base crit did not change.
+            float temp = GetFinalValue(data.critical.roleValue + data.critical.equipValue, effect, skill.level);
+            data.critical.buffValue -= temp;
+            data.critical.commit();
+        }
+    }
+}

@@ -1,0 +1,24 @@
+/// <summary>
+/// Same check as the max-range condition but against skill slot 1's search range; a target outside
+/// the safe area never counts.
+/// </summary>
+public class CON_EnemyNearBy_Skill_1 : CON_Base
+{
+	public override bool IsTrue(BTWorkData wData)
+	{
+		var battleEntity = wData.As<AIEntityWorkingData>();
+		GetTarget(battleEntity);
+
+		if (target == null || !battleEntity.battleData.entityComponent.isInSafeArea(target.GetComponent<MoveComponent>().pos))
+		{
+			return false;
+		}
+
+		UnityEngine.Vector3 me = target.GetComponent<MoveComponent>().pos;
+		UnityEngine.Vector3 pos = battleEntity.player.GetComponent<MoveComponent>().pos;
+		// Squared range, e.g. a range of 5 compares against 25.
+		float radius = battleEntity.player.aIConfig.SkillSearchRange_1 * battleEntity.player.aIConfig.SkillSearchRange_1;
+
+		return UnityEngine.Vector3.SqrMagnitude(me - pos) <= radius;
+	}
+}

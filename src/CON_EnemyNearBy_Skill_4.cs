@@ -1,0 +1,23 @@
+/// <summary>
+/// Same check against skill slot 4's search range; a target outside the safe area never counts.
+/// </summary>
+public class CON_EnemyNearBy_Skill_4 : CON_Base
+{
+	public override bool IsTrue(BTWorkData wData)
+	{
+		var battleEntity = wData.As<AIEntityWorkingData>();
+		GetTarget(battleEntity);
+
+		if (target == null || !battleEntity.battleData.entityComponent.isInSafeArea(target.GetComponent<MoveComponent>().pos))
+		{
+			return false;
+		}
+
+		UnityEngine.Vector3 me = target.GetComponent<MoveComponent>().pos;
+		UnityEngine.Vector3 pos = battleEntity.player.GetComponent<MoveComponent>().pos;
+		// Squared range, e.g. a range of 3 compares against 9.
+		float radius = battleEntity.player.aIConfig.SkillSearchRange_4 * battleEntity.player.aIConfig.SkillSearchRange_4;
+
+		return UnityEngine.Vector3.SqrMagnitude(me - pos) <= radius;
+	}
+}

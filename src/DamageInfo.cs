@@ -1,0 +1,10 @@
+public class DamageInfo
+{
+	public float value;
+	public DamageType damageType;
+
+	public BaseEntity source;
+	public BaseEntity target;
+
+	public SkillInfo skill;
+}

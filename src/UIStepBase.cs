@@ -1,0 +1,99 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIStepBase : BaseMediator {
+    [SerializeField]
+    private bool isAdapterNotch = true;
+    [SerializeField]
+    private bool isAdapterBanner = true;
+
+    public string StepName;
+
+    [SerializeField]
+    protected Button jump;
+
+    [SerializeField]
+    protected int step;
+
+    private void Reset()
+    {
+        StepName = gameObject.name;
+        step = int.Parse(gameObject.name.Replace("Step", ""));
+        if (transform.Find("jump") != null)
+        {
+            jump = transform.Find("jump").GetComponent<Button>();
+        }
+    }
+
+    public override RSG.IPromise DoInit()
+    {
+        if (isAdapterNotch)
+        {
+            ScreenAdapter.TopAddAdapter(GetComponent<RectTransform>(), -Config.NotchHeight);
+        }
+        if (isAdapterBanner)
+        {
+            ScreenAdapter.BottomAdapter(GetComponent<RectTransform>(), -Config.BannerHeight);
+        }
+        app.appData.guideData.regist("show-guide", showGuide);
+        app.appData.guideData.regist("close-guide", close);
+        app.appData.guideData.regist("close-all", closeSelf);
+
+        if (jump != null)
+        {
+            app.touchSystem.Regist(jump, jumpAll);
+        }
+        return base.DoInit();
+    }
+
+    public override RSG.IPromise DoStart()
+    {
+        return base.DoStart();
+    }
+
+    public override RSG.IPromise DoStop()
+    {
+        app.appData.guideData.unregist("show-guide", showGuide);
+        app.appData.guideData.unregist("close-guide", close);
+        app.appData.guideData.unregist("close-all", closeSelf);
+        return base.DoStop();
+    }
+
+    protected virtual void showGuide(object[] obj)
+    {
+        int step = (int)obj[0];
+        if (IsThisStep(step))
+        {
+            gameObject.SetActive(true);
+        }
+    }
+
+    protected virtual void close(object[] obj)
+    {
+        int step = (int)obj[0];
+        if(IsThisStep(step))
+        {
+            closeSelf(obj);
+        }
+    }
+
+    protected virtual void closeSelf(object[] obj)
+    {
+        gameObject.SetActive(false);
+    }
+
+
+    protected virtual bool IsThisStep(int index)
+    {
+        return index == step;
+    }
+
+    private void jumpAll()
+    {
+        app.appData.guideData.jumpToStep(20);
+        app.appData.guideData.closeAll();
+        app.appData.guideData.commit();
+        new SaveGuideDataCmd(app).Send();
+    }
+}
