@@ -195,8 +195,9 @@ public class LevelRewardItemMediator : BaseMediator
             icon_free.SetNativeSize();
             icon_free.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
             icon_free.transform.localPosition = new Vector3(0, 42, 1);
-            // roleConfig is reassigned here to the ad reward, so both labels below show the ad
-            // hero's name. This path assumes VedioRewards[0] is also a hero ID.
+            this.num_free.text = roleConfig.Name;
+            // roleConfig is reassigned here to the ad reward. This path assumes VedioRewards[0] is
+            // also a hero ID.
             roleConfig = app.configData.roleConfig[data.config.VedioRewards[0]];
             icon_video.sprite = app.assetSystem.LoadRoleIconAsset(roleConfig.Icon);
             icon_video.SetNativeSize();
@@ -204,7 +205,6 @@ public class LevelRewardItemMediator : BaseMediator
             icon_video.transform.localPosition = new Vector3(0, 42, 1);
             unlockTxt.gameObject.SetActive(true);
             lockTxt.gameObject.SetActive(true);
-            this.num_free.text = roleConfig.Name;
             this.num_video.text = roleConfig.Name;
             // Setting time to 0 and sampling snaps the box back to its rest pose before the
             // animation is disabled, so it is not frozen in mid-shake.
@@ -505,7 +505,7 @@ public class LevelRewardItemMediator : BaseMediator
                             if (data.config.LevelReward[j] == 1001 || data.config.LevelReward[j]  == 1002)
                             {
                                 //获取箱子奖励
-                                for (int n = 0; n < data.config.LevelRewardNums.Count; n++)
+                                for (int n = 0; n < data.config.LevelRewardNums[j]; n++)
                                 {
                                     ItemConfig itemconfig = app.configData.itemConfig[data.config.LevelReward[j]];
                                     for (int k = 0; k < itemconfig.Param.Count; k++)

@@ -93,13 +93,13 @@ public class RoleItemMediator : BaseMediator
 
     public override IPromise DoStop()
     {
-        // Each unregist must match a regist in the roleEntity setter; "quaternion-change" is
-        // registered there but has no matching unregist here.
+        // Each unregist must match a regist in the roleEntity setter.
         moveComponent.unregist("pos-change",OnPosChange);
         moveComponent.unregist("direction-change",OnDirectionChange);
         moveComponent.unregist("show-range",OnShowRange);
         motionComponent.unregist(MotionComponent.MOTION_CHANGE,OnMotionChange);
         motionComponent.unregist(MotionComponent.MOTION_SPEED_CHANGE,OnMotionSpeedChange);
+        modelComponent.unregist("quaternion-change",OnModelQuaternionChange);
         soundComponent.unregist(SoundComponent.PLAY_SOUND,OnSoundPlay);
         statusComponent.unregist("isDead-change", OnDead);
         Destroy(hero.gameObject);

@@ -66,7 +66,7 @@ public class RoleMediator: BaseMediator
             }
         }).Catch(e =>
         {
-            AppLog.Log(e);
+            AppLog.Log.Invoke(e);
         });
 
 

@@ -1,0 +1,5 @@
+public class AIEntityWorkingData : BTWorkData
+{
+    public BattleEntity player;
+    public BattleData battleData;
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+
+public class SkillComponent : IData
+{
+    public const string SKILL_CHANGE = "skill-change";
+    public const string SELECT_SKILLS = "select-skills";
+
+    public List<SkillInfo> skills = new List<SkillInfo>();
+
+    /// <summary>
+    /// The choices offered to the player; raised with SELECT_SKILLS (args[0] = the list).
+    /// </summary>
+    public List<SkillInfo> selectSkills = new List<SkillInfo>();
+
+    public void frameUpdate(float delta)
+    {
+        for (int i = 0; i < skills.Count; i++)
+        {
+            if (skills[i].CD > 0)
+            {
+                skills[i].CD = System.Math.Max(0, skills[i].CD - delta);
+            }
+        }
+    }
+
+    public SkillInfo GetSkillByConfigId(string configId)
+    {
+        return skills.Find(s => s.id == configId);
+    }
+
+    public SkillInfo getSkillByIndex(int index)
+    {
+        return index >= 0 && index < skills.Count ? skills[index] : null;
+    }
+
+    /// <summary>
+    /// The first active skill other than the normal attack.
+    /// </summary>
+    public SkillInfo GetFirstCommonCastSkill()
+    {
+        return skills.Find(s => s.skillConfig.CastType == CastType.ACTIVE && s.skillConfig.SkillType == SkillType.common);
+    }
+
+    public void AddSkillLevel(string configId)
+    {
+        SkillInfo skill = GetSkillByConfigId(configId);
+        if (skill != null)
+        {
+            skill.level++;
+            changeProperty(SKILL_CHANGE, skill);
+        }
+    }
+
+    public void AddSkill(SkillInfo skill)
+    {
+        skills.Add(skill);
+        changeProperty(SKILL_CHANGE, skill);
+    }
+
+    public void removeSkill(SkillInfo skill)
+    {
+        skills.Remove(skill);
+        changeProperty(SKILL_CHANGE, skill);
+    }
+
+    public void setSelectSkills(List<SkillInfo> skills)
+    {
+        selectSkills = skills;
+        changeProperty(SELECT_SKILLS, skills);
+    }
+}

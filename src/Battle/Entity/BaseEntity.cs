@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+/// <summary>
+/// Observable entity holding one component per type.
+/// </summary>
+public class BaseEntity : IData
+{
+    public const string DIE = "die";
+
+    private Dictionary<Type, object> components = new Dictionary<Type, object>();
+
+    [JsonIgnore]
+    public bool isAlive = true;
+
+    [JsonIgnore]
+    public float lifeTime;
+
+    public T GetComponent<T>()
+    {
+        object component;
+        return components.TryGetValue(typeof(T), out component) ? (T)component : default(T);
+    }
+
+    public void AddComponent<T>(T component)
+    {
+        components[typeof(T)] = component;
+    }
+
+    public virtual void CleanAction()
+    {
+    }
+
+    public virtual void die()
+    {
+    }
+}

@@ -1,0 +1,4 @@
+public class MergeData : IData
+{
+    public bool isInBattleSence;
+}

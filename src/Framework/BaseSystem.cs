@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using RSG;
+
+public class BaseSystem
+{
+    public GameApp app;
+    public Stage stage;
+    public IData stageData;
+    public IData systemData;
+    public List<BaseMediator> mediators = new List<BaseMediator>();
+
+    private bool started;
+    private HashSet<BaseMediator> startedMediators = new HashSet<BaseMediator>();
+
+    public virtual IPromise DoInit()
+    {
+        return Resolved();
+    }
+
+    public virtual IPromise DoStart()
+    {
+        started = true;
+        foreach (var mediator in mediators.ToArray())
+        {
+            if (startedMediators.Add(mediator))
+            {
+                mediator.DoStart();
+            }
+        }
+        return Resolved();
+    }
+
+    public virtual IPromise DoStop()
+    {
+        return Resolved();
+    }
+
+    public void AddMediator(BaseMediator mediator)
+    {
+        mediator.app = app;
+        mediator.stage = stage;
+        mediator.system = this;
+        mediator.stageData = stageData;
+        mediator.systemData = systemData;
+        mediators.Add(mediator);
+        mediator.DoInit();
+        if (started && startedMediators.Add(mediator))
+        {
+            mediator.DoStart();
+        }
+    }
+
+    public void RemoveBean(BaseMediator mediator)
+    {
+        if (!mediators.Remove(mediator))
+        {
+            return;
+        }
+        startedMediators.Remove(mediator);
+        mediator.DoStop();
+    }
+
+    private static IPromise Resolved()
+    {
+        var promise = new Promise();
+        promise.Resolve();
+        return promise;
+    }
+}

@@ -1,0 +1,6 @@
+public static class GMConfig
+{
+    public static void Clear()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class TipsSystem
+{
+    public void Show(string text)
+    {
+        Console.WriteLine("tip: " + text);
+    }
+}
