@@ -114,9 +114,13 @@ public static class Program
         }
     }
 
+    private static int skip;
+
     private static GameObject Find(string path, bool includeInactive)
     {
-        string[] want = path.Split('/');
+        string[] at = path.Split('#');
+        skip = at.Length > 1 ? int.Parse(at[1]) : 0;
+        string[] want = at[0].Split('/');
         foreach (var root in PlayerLoop.Roots.ToArray())
         {
             var found = Find(root.transform, new List<string>(), want, includeInactive);
@@ -135,7 +139,7 @@ public static class Program
             return null;
         }
         names.Add(t.gameObject.name);
-        if (EndsWith(names, want))
+        if (EndsWith(names, want) && skip-- == 0)
         {
             return t.gameObject;
         }

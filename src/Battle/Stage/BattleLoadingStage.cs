@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BattleLoadingStage : Stage, UpdateAble
 {
-    public const int PVP_ENEMY_COUNT = 3;
+    private const int PVP_ENEMY_COUNT = 3;
 
     private BattleData battleData;
     private GameObject scene;
@@ -136,8 +136,9 @@ public class BattleLoadingStage : Stage, UpdateAble
     }
 
     /// <summary>
-    /// AI: while an enemy is near (its precondition), walks to it and casts the first skill that
-    /// is ready and in range; stops walking otherwise.
+    /// AI: while an enemy is near (its precondition), takes the last ready skill of its list (the
+    /// normal attack, first in the list, only when no other is ready), walks to the enemy until it is
+    /// in that skill's range and casts it; stops walking otherwise.
     /// </summary>
     class ChaseAndCastAction : BTAction
     {
@@ -151,24 +152,22 @@ public class BattleLoadingStage : Stage, UpdateAble
         public override void Update(BTWorkData wData)
         {
             BattleEntity self = wData.As<AIEntityWorkingData>().player;
-            BattleEntity target = condition.target;
             if (self.GetCurrentOrder() != null)
             {
                 return;
             }
-            Vector3 diff = target.moveComponent.pos - self.moveComponent.pos;
+            SkillInfo skill = self.GetComponent<SkillComponent>().skills.FindLast(s => self.IsCanCast(s));
+            Vector3 diff = condition.target.moveComponent.pos - self.moveComponent.pos;
             diff.y = 0;
-            foreach (SkillInfo skill in self.GetComponent<SkillComponent>().skills)
+            if (skill != null && Vector3.SqrMagnitude(diff) <= skill.skillConfig.Range * skill.skillConfig.Range)
             {
-                float range = skill.skillConfig.Range;
-                if (self.IsCanCast(skill) && Vector3.SqrMagnitude(diff) <= range * range)
-                {
-                    self.moveComponent.moveDirection = Vector3.zero;
-                    SkillOrder.Queue(self, skill, target);
-                    return;
-                }
+                self.moveComponent.moveDirection = Vector3.zero;
+                SkillOrder.Queue(self, skill, condition.target);
             }
-            self.moveComponent.moveDirection = diff;
+            else
+            {
+                self.moveComponent.moveDirection = skill != null ? diff : Vector3.zero;
+            }
         }
 
         public override void Transition(BTWorkData wData)
