@@ -19,8 +19,6 @@ public class ChangeUseHeroCmd : MsgCmd
         role.status = (int)ROLE_STATU.UNLOCK_USE;
         role.commit();
         app.appData.userInfo.roldId = role.roleId;
-        app.appData.roleData.changeProperty(RoleData.ROLE_CHANGE);
-        app.appData.roleData.commit();
         app.appData.userInfo.commit();
         new SaveRoleInfoCmd(app).Send();
         new SaveUserInfoCmd(app).Send();

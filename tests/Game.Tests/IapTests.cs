@@ -103,7 +103,7 @@ public class IapTests
         PlatformSystem.TestPays = true;
         Assert.Contains("tip: 感谢打赏", Tips(() => { Tap(3); Tap(1); Tap(4); }));
         Assert.True(app.adSystem.IsAdWipe());
-        Assert.False(Buyable(3));
+        Assert.True(Part(3, "Received").gameObject.activeSelf);
         app = OpenIap(dir);
         Assert.All(app.appData.roleData.roles, r => Assert.True(r.status >= 2));
         Assert.All(app.appData.weaponSkinData.weaponSkins.Values.SelectMany(s => s), s => Assert.Equal(2, s.state));
@@ -123,7 +123,8 @@ public class IapTests
         PlatformSystem.TestPays = true;
         Tap(2);
         Assert.Equal(new[] { 3, 5, 5 }, new[] { 20006, 20002, 20001 }.Select(id => Count(app, id)));
-        Assert.True(app.appData.userInfo.coin >= 1500 && app.appData.userInfo.diamonds >= 120);
+        var user = app.appData.userInfo;
+        Assert.True(user.coin >= 1500 && user.diamonds >= 120 && user.coin + user.diamonds > 1620);
         Assert.Equal(4, app.appData.itemData.items.Count(i => i.config.Type == ItemType.Equip && i.quality == 3));
         Assert.Equal(1, app.appData.userInfo.IAP_Product2_Reward_Count);
         app = TestGame.Start(dir);
