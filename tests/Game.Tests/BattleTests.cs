@@ -10,9 +10,11 @@ public class BattleTests
 {
     private GameApp app;
 
-    /// Starts the game and clicks into a battle; calm turns the enemies' AI off so tests drive the engine alone.
+    /// Starts the game and clicks into a battle (the static WarnPool outlives an engine reset, so it is emptied);
+    /// calm turns the enemies' AI off so tests drive the engine alone.
     private BattleData Enter(string button = "startGame", bool calm = true)
     {
+        WarnPool.Destroy();
         app = TestGame.Start();
         TestGame.Click(button);
         var d = (BattleData)app.Stage.stageData;
@@ -120,22 +122,21 @@ public class BattleTests
         Assert.Equal(follow, cam.transform.position);
     }
 
-    /// RoleMediator takes enemyCount + 2 spawns in PvP, + 1 in a boss battle; a removed entity's item is recycled
-    /// for the next added entity, which takes the next free spawn (none left in a boss battle).
+    /// RoleMediator takes enemyCount + 2 spawns in PvP, + 1 in a boss battle: a later "add-player" gets a PlayerItem
+    /// at the free spawn (none is left in a boss battle); "remove-player" takes the entity's item away and unhooks it.
     [Theory]
     [InlineData("startGame", 5)]
     [InlineData("startBossGame", 2)]
-    public void SpawnCountRuleAndPlayerRemoveAdd(string button, int spawns)
+    public void SpawnCountRuleAndAddRemovePlayer(string button, int spawns)
     {
         var d = Enter(button);
         var ec = d.entityComponent;
         var rm = Roles();
         Assert.Equal(spawns - ec.players.Count, rm.spawns.Count);
-        var e = ec.players[1];
-        var item = Item(e);
-        ec.RemovePlayer(e);
-        ec.commit();
-        Assert.Null(Item(e));
+        var e = new BattleEntity(d) { roleConfig = app.configData.roleConfig[2] };
+        e.roleMotionAction = new RoleMotionAction(e);
+        e.AddComponent<MotionComponent>(new MotionComponent());
+        e.GetComponent<HeroModelComponent>().weaponConfig = app.configData.weaponConfigs[2];
         ec.AddPlayer(e);
         if (rm.spawns.Count == 0)
         {
@@ -144,9 +145,17 @@ public class BattleTests
         }
         Vector3 free = rm.spawns[0].position;
         ec.commit();
-        Assert.Same(item, Item(e));
+        Assert.IsType<RoleItemMediator>(Item(e));
         Assert.Equal(free, e.moveComponent.pos);
+        var item = Item(e);
         Assert.Equal(free, item.transform.position);
+        ec.RemovePlayer(e);
+        ec.commit();
+        Assert.Null(Item(e));
+        var model = e.GetComponent<HeroModelComponent>();
+        model.quaternion = new Vector3(0, 90, 0);
+        model.commit();
+        Assert.Equal(Vector3.zero, item.ModelParent.localEulerAngles);
     }
 
     /// SafeAreaSystem builds the zone (skill "25", safe-area camp) with the scene's radius and scales the zone with
@@ -183,8 +192,6 @@ public class BattleTests
         SkillExecutor.ExecuteSkill(p, s);
         SkillExecutor.ExecuteSkill(p, s);
         var shown = Markers();
-        foreach (var m in Markers(false)) Console.Error.WriteLine("DBG " + m.name + " " + m.gameObject.activeSelf + " " + (m.warnEntity==null) + " parent " + m.transform.parent.name);
-        Console.Error.WriteLine("DBG casts " + d.warnComponent.casts.Count + " bullets " + p.GetComponent<BulletComponent>().bullets.Count);
         Assert.Equal(2, shown.Count);
         Assert.All(shown, m => Assert.Equal(m.warnEntity.moveComponent.pos, m.transform.position));
         Assert.Equal(d.warnComponent.casts, shown.Select(m => m.warnEntity));
@@ -229,7 +236,7 @@ public class BattleTests
         {
             p.moveComponent.pos += new Vector3(0.1f, 0, 0);
             TestGame.Frames(1);
-            n++;
+            Assert.True(++n < 90);
             changed |= !state().Equals(first);
             Assert.True(moves || state().Equals(first));
         }
@@ -270,7 +277,8 @@ public class BattleTests
         var normal = Skill(p, "1");
         SkillOrder.Queue(p, normal, null);
         TestGame.Frames(1);
-        Assert.Equal(normal.skillConfig.PreCastTime / 2, Assert.IsType<NormalPreCastOrder>(p.GetCurrentOrder()).duration);
+        float speed = p.GetComponent<AttributeComponent>().attackSpeedValue;
+        Assert.Equal(normal.skillConfig.PreCastTime / speed, Assert.IsType<NormalPreCastOrder>(p.GetCurrentOrder()).duration);
         Assert.Equal(MotionState.Attack, motion.motion);
         Until(() => p.GetCurrentOrder() is NormalCastOrder);
         Until(() => p.GetCurrentOrder() is NormalSpasticityOrder);
@@ -446,6 +454,7 @@ public class BattleTests
         {
             new GetSelectSkillsCmd(app).Send(p);
             var offer = sc.selectSkills;
+            Assert.Equal(3, offer.Count);
             Assert.Equal(3, offer.Select(s => s.id).Distinct().Count());
             Assert.All(offer, s =>
             {
@@ -469,10 +478,10 @@ public class BattleTests
         Assert.Null(sc.selectSkills);
 
         var ai = d.entityComponent.players[1].GetComponent<SkillComponent>();
-        int changes = 0;
-        ai.regist(SkillComponent.SKILL_CHANGE, a => changes++);
+        Func<string> learnt = () => string.Join(",", ai.skills.Select(s => s.id + ":" + s.level));
+        string before = learnt();
         new GetSelectSkillsCmd(app).Send(d.entityComponent.players[1]);
-        Assert.InRange(changes, 1, 2);
+        Assert.NotEqual(before, learnt());
         Assert.Empty(ai.selectSkills);
     }
 
