@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Resources and prefab deserialization: reads Resources/<path>.json views (format in CONTRACT §3).
+// Stands in for UnityEngine.Resources and prefab deserialization: reads Resources/<path>.json views (format in README).
 using System;
 using System.Collections.Generic;
 using System.IO;

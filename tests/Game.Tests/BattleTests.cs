@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -81,7 +80,7 @@ public class BattleTests
 
     private static void Interrupt(BattleEntity e, SkillInfo s)
     {
-        typeof(BattleEntity).GetMethod("InterruptSkill", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(e, new object[] { s });
+        e.InterruptSkill(s);
     }
 
     /// A lobby battle button leads through the pre-battle flow into BattleLoadingStage: the hero's PlayerItem (or the
