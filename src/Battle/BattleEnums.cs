@@ -17,7 +17,6 @@ namespace Logic.Battle.Data
 /// </summary>
 public enum BATTLE_TYPE
 {
-    PVP = 0,
     PVE = 1
 }
 
@@ -66,7 +65,6 @@ public enum BuffType
 
 public enum BuffEffectType
 {
-    None = 0,
     Attack = 1,
     Attribute = 2,
     Status = 3
@@ -86,14 +84,12 @@ public enum ProjectileType
 /// </summary>
 public enum BulletDisappearType
 {
-    HitTarget = 1,
-    HitBarrier = 2
+    HitTarget = 1
 }
 
 public enum DamageType
 {
-    Normal,
-    Critical
+    Normal
 }
 
 /// <summary>
@@ -111,7 +107,5 @@ public enum MotionState
 
 public enum ModolRotaType
 {
-    x,
-    y,
-    z
+    y
 }

@@ -53,10 +53,6 @@ public class AppData
         roleData.commit();
 
         weaponSkinData = Read(app, "weapon_skin_data", newPlayer.weaponSkinData);
-        foreach (var skins in weaponSkinData.weaponSkins.Values)
-        {
-            skins.ForEach(s => s.commit());
-        }
 
         accountInfo = Read(app, "account_info", new AccountInfo());
         accountInfo.regist(AccountInfo.STATUS_CHANGE, args => new SaveAccountInfoCmd(app).Send());

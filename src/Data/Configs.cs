@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using Logic.Battle.Data;
 
 public class ItemConfig
 {
     public int ID;
-    public string Name;
     public ItemType Type;
     public string Icon;
     public List<int> Param = new List<int>();
@@ -57,7 +55,6 @@ public class PlayerExpConfig
 
 public class SignConfig
 {
-    public int ID;
     public List<int> Items = new List<int>();
     public List<int> Nums = new List<int>();
     public string Icon;
@@ -77,13 +74,11 @@ public class TipsConfig
 
 public class BossRankConfig
 {
-    public int ID;
     public int ItemId;
 }
 
 public class TrialConfig
 {
-    public int ID;
     public int RoleId;
 }
 
@@ -97,15 +92,9 @@ public class DanConfig
 
 public class ShopConfig
 {
-    public int ID;
     public CurrencyType Currency;
-    public int ItemId;
-    public int ItemNum;
-    public int Price;
 }
 
 public class RankConfig
 {
-    public int ID;
-    public string Name;
 }

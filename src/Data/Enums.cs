@@ -2,7 +2,6 @@ namespace Logic.Battle.Data
 {
     public enum ItemType
     {
-        None = 0,
         Coin = 1,
         Diamond = 2,
         Chest = 3,
@@ -59,13 +58,10 @@ public enum EquipType
 
 public enum RewardType
 {
-    NORMAL = 0,
-    VIDEO = 1,
     DISCARD = 2
 }
 
 public enum RankType
 {
-    Day = 0,
-    Week = 1
+    Day = 0
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Logic.Battle.Data;
 
 public class ItemData : IData
 {

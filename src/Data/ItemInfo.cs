@@ -16,7 +16,7 @@ public class ItemInfo : IData
         set
         {
             _config = value;
-            configId = value == null ? 0 : value.ID;
+            configId = value.ID;
         }
     }
 }

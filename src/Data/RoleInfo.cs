@@ -39,10 +39,6 @@ public class RoleInfo : BaseEntity
 
     public string GetUnlockDesc()
     {
-        if (config.UnlockCondition.Count == 0)
-        {
-            return "";
-        }
         switch (config.UnlockCondition[0])
         {
             case (int)UNLOCK_COND.LEVEL:

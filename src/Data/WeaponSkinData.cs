@@ -7,19 +7,5 @@ public class WeaponSkinData : IData
 
 public class WeaponSkinInfo : IData
 {
-    public int ID;
-    int _state;
-
-    public int state
-    {
-        get { return _state; }
-        set
-        {
-            if (_state != value)
-            {
-                _state = value;
-                changeProperty("state-change");
-            }
-        }
-    }
+    public int state;
 }

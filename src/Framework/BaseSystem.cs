@@ -10,7 +10,6 @@ public class BaseSystem
     public List<BaseMediator> mediators = new List<BaseMediator>();
 
     private bool started;
-    private HashSet<BaseMediator> startedMediators = new HashSet<BaseMediator>();
 
     public virtual IPromise DoInit()
     {
@@ -22,10 +21,7 @@ public class BaseSystem
         started = true;
         foreach (var mediator in mediators.ToArray())
         {
-            if (startedMediators.Add(mediator))
-            {
-                mediator.DoStart();
-            }
+            mediator.DoStart();
         }
         return Resolved();
     }
@@ -44,7 +40,7 @@ public class BaseSystem
         mediator.systemData = systemData;
         mediators.Add(mediator);
         mediator.DoInit();
-        if (started && startedMediators.Add(mediator))
+        if (started)
         {
             mediator.DoStart();
         }
@@ -56,7 +52,6 @@ public class BaseSystem
         {
             return;
         }
-        startedMediators.Remove(mediator);
         mediator.DoStop();
     }
 

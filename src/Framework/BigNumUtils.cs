@@ -20,10 +20,7 @@ public static class BigNumUtils
         BigInteger scale = BigInteger.Pow(10, decimals);
         BigInteger scaled = num * scale / divisor;
         string text = BigInteger.Divide(scaled, scale).ToString();
-        if (decimals > 0)
-        {
-            text += "." + BigInteger.Abs(BigInteger.Remainder(scaled, scale)).ToString().PadLeft(decimals, '0');
-        }
+        text += "." + BigInteger.Abs(BigInteger.Remainder(scaled, scale)).ToString().PadLeft(decimals, '0');
         return text + units[unit];
     }
 }

@@ -7,10 +7,7 @@ public class UpdateSystem
 
     public void regist(UpdateAble item)
     {
-        if (!items.Contains(item))
-        {
-            items.Add(item);
-        }
+        items.Add(item);
     }
 
     public void unregist(UpdateAble item)
@@ -22,10 +19,7 @@ public class UpdateSystem
     {
         foreach (var item in items.ToArray())
         {
-            if (items.Contains(item))
-            {
-                item.frameUpdate(delta);
-            }
+            item.frameUpdate(delta);
         }
         elapsed += delta;
         while (elapsed >= 1)
@@ -33,10 +27,7 @@ public class UpdateSystem
             elapsed -= 1;
             foreach (var item in items.ToArray())
             {
-                if (items.Contains(item))
-                {
-                    item.secondUpdate();
-                }
+                item.secondUpdate();
             }
         }
     }

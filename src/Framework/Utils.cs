@@ -35,14 +35,10 @@ public static class Utils
 
     public static T GetItemByWeight<T>(List<T> list) where T : class, IWeight
     {
-        if (list.Count == 0)
-        {
-            return null;
-        }
         int total = 0;
         foreach (var item in list)
         {
-            total += Math.Max(0, item.Weight);
+            total += item.Weight;
         }
         if (total == 0)
         {
@@ -51,7 +47,7 @@ public static class Utils
         int pick = random.Next(total);
         foreach (var item in list)
         {
-            pick -= Math.Max(0, item.Weight);
+            pick -= item.Weight;
             if (pick < 0)
             {
                 return item;
@@ -64,7 +60,7 @@ public static class Utils
     {
         var pool = new List<T>(src);
         var result = new List<T>();
-        while (result.Count < count && pool.Count > 0)
+        while (result.Count < count)
         {
             int i = random.Next(pool.Count);
             result.Add(pool[i]);

@@ -26,7 +26,7 @@ public class AttributeItemMeditor : MonoBehaviour
 
     public void SetAttribute(int type, string name, float value)
     {
-        attrName.text = type == -1 ? "" : name;
-        attrValue.text = type == -1 ? "" : value.ToString("0.##");
+        attrName.text = name;
+        attrValue.text = value.ToString("0.##");
     }
 }

@@ -3,9 +3,6 @@ using RSG;
 using UnityEngine;
 using UnityEngine.Networking;
 
-/// <summary>
-/// Downloads an image and resolves with it as a Sprite; rejects when the request fails.
-/// </summary>
 public class ImageMsgCmd : MsgCmd
 {
     public ImageMsgCmd(GameApp _app) : base(_app)

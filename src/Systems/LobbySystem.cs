@@ -1,9 +1,6 @@
 using RSG;
 using UnityEngine;
 
-/// <summary>
-/// Opens the lobby view on the UI layer with its mediator and the guide steps it holds.
-/// </summary>
 public class LobbySystem : BaseSystem
 {
     private GameObject view;

@@ -49,8 +49,8 @@ public class RewardSystem : BaseSystem
                 for (int i = 0; i < (int)reward.Count; i++)
                 {
                     ItemInfo equip = ItemUtils.CreateItem(app, reward.ItemId, 1);
-                    if (reward.Level > 0) equip.level = reward.Level;
-                    if (reward.Quality > 0) equip.quality = reward.Quality;
+                    equip.level = reward.Level;
+                    equip.quality = reward.Quality;
                 }
                 items = true;
             }

@@ -1,5 +1,3 @@
-using Logic.Battle.Data;
-
 /// <summary>
 /// Tab the hero-and-gear screen opens on: 0 heroes, 1 gear.
 /// </summary>
@@ -20,13 +18,11 @@ public class WeapinSkinSystemData : IData
 
 public class RoleOrWeapSkinTrialData : IData
 {
-    public TrialConfig trialConfig;
     public BattleType battleType;
     public BattleModelType battleModelType;
 
     public RoleOrWeapSkinTrialData(TrialConfig trialConfig, BattleType battleType, BattleModelType battleModelType)
     {
-        this.trialConfig = trialConfig;
         this.battleType = battleType;
         this.battleModelType = battleModelType;
     }
@@ -46,12 +42,7 @@ public class SkillTrialData : IData
 
 public class BattleModelData : IData
 {
-    public GameApp app;
-    public BattleType battleType;
-
     public BattleModelData(GameApp app, BattleType battleType)
     {
-        this.app = app;
-        this.battleType = battleType;
     }
 }

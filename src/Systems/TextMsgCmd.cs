@@ -2,9 +2,6 @@ using System;
 using RSG;
 using UnityEngine.Networking;
 
-/// <summary>
-/// Downloads a text file and resolves with its text; rejects when the request fails.
-/// </summary>
 public class TextMsgCmd : MsgCmd
 {
     public TextMsgCmd(GameApp _app) : base(_app)

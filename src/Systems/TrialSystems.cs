@@ -11,15 +11,12 @@ public class RoleOrWeapSkinTrialSystem : BaseSystem
         return getTrialConfig(app) != null;
     }
 
-    /// <summary>
-    /// The first trial row whose hero the player has not unlocked yet, or null.
-    /// </summary>
     public static TrialConfig getTrialConfig(GameApp app)
     {
         return app.configData.trialConfigs.Find(t =>
         {
             RoleInfo role = app.appData.roleData.GetRoleInfoById(t.RoleId);
-            return role != null && role.status < (int)ROLE_STATU.UNLOCK;
+            return role.status < (int)ROLE_STATU.UNLOCK;
         });
     }
 

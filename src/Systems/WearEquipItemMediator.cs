@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One worn-gear slot of the gear tab; the icon is hidden when the slot is empty.
+/// One worn-gear slot of the gear tab.
 /// </summary>
 public class WearEquipItemMediator : BaseMediator
 {

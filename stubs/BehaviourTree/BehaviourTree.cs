@@ -16,14 +16,14 @@ public class BTAction
 {
     public BTPrecondition precondition;
 
-    public BTAction(BTPrecondition precondition = null)
+    public BTAction(BTPrecondition precondition)
     {
         this.precondition = precondition;
     }
 
     public bool Evaluate(BTWorkData wData)
     {
-        return precondition == null || precondition.IsTrue(wData);
+        return precondition.IsTrue(wData);
     }
 
     public virtual void Update(BTWorkData wData)

@@ -21,10 +21,8 @@ public class PlatformSystem
 
     private class PaidOrder
     {
-        public string cp_order;
         public string sp_order;
         public int game_status;
-        public string goods_name;
     }
 
     public IPromise<string> pay(string orderId, string productId, double price)
@@ -32,7 +30,7 @@ public class PlatformSystem
         var promise = new Promise<string>();
         if (TestPays)
         {
-            var order = new PaidOrder { cp_order = orderId, sp_order = "sp_" + Guid.NewGuid(), game_status = (int)OrderState.Complete, goods_name = productId };
+            var order = new PaidOrder { sp_order = "sp_" + Guid.NewGuid(), game_status = (int)OrderState.Complete };
             paidOrders.Add(order);
             promise.Resolve("1|" + orderId + "|" + order.sp_order);
         }

@@ -14,8 +14,6 @@ namespace RSG
     public interface IPromise<PromisedT>
     {
         IPromise Then(Action<PromisedT> onResolved);
-
-        IPromise<PromisedT> Catch(Action<Exception> onRejected);
     }
 
     public class Promise : IPromise
@@ -36,10 +34,6 @@ namespace RSG
 
         private void Settle(int newState, Exception ex)
         {
-            if (state != 0)
-            {
-                throw new InvalidOperationException("Attempt to settle a promise that is already " + (state == 1 ? "resolved" : "rejected"));
-            }
             state = newState;
             error = ex;
             foreach (var a in waiting)
@@ -109,10 +103,7 @@ namespace RSG
 
         public void Resolve(PromisedT value)
         {
-            if (core.state == 0)
-            {
-                this.value = value;
-            }
+            this.value = value;
             core.Resolve();
         }
 
@@ -124,23 +115,6 @@ namespace RSG
         public IPromise Then(Action<PromisedT> onResolved)
         {
             return core.Then(() => onResolved(value));
-        }
-
-        public IPromise<PromisedT> Catch(Action<Exception> onRejected)
-        {
-            var result = new Promise<PromisedT>();
-            core.OnSettled(() =>
-            {
-                if (core.state == 1)
-                {
-                    result.Resolve(value);
-                }
-                else
-                {
-                    core.Catch(onRejected).Then(() => result.Resolve(default(PromisedT))).Catch(result.Reject);
-                }
-            });
-            return result;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.GameObject: active state, components, scene lookup by name or path.
+// Stands in for UnityEngine.GameObject: active state, components, scene lookup by name.
 using System;
 using System.Collections.Generic;
 
@@ -96,7 +96,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             var c = (T)AddComponentRaw(typeof(T));
-            if (c is MonoBehaviour && activeInHierarchy)
+            if (c is MonoBehaviour)
             {
                 AwakeTree();
             }
@@ -131,7 +131,7 @@ namespace UnityEngine
             }
             foreach (var c in m_Components.ToArray())
             {
-                if (c is MonoBehaviour mb && !mb.m_Awoken && !mb.m_Destroyed && activeInHierarchy)
+                if (c is MonoBehaviour mb && !mb.m_Awoken && activeInHierarchy)
                 {
                     mb.m_Awoken = true;
                     PlayerLoop.Call(mb, "Awake");
@@ -145,27 +145,9 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            string[] parts = name.Split('/');
             foreach (var go in PlayerLoop.SceneObjects())
             {
-                var t = go.m_Transform;
-                bool match = true;
-                for (int i = parts.Length - 1; i >= 0 && match; i--)
-                {
-                    if (i == 0 && parts[i] == "")
-                    {
-                        match = t is null;
-                    }
-                    else if (t is null || t.m_GameObject.m_Name != parts[i])
-                    {
-                        match = false;
-                    }
-                    else
-                    {
-                        t = t.m_Parent;
-                    }
-                }
-                if (match)
+                if (go.m_Name == name)
                 {
                     return go;
                 }

@@ -1,6 +1,5 @@
 // Stands in for Unity's Vector2, Vector3, Quaternion, Mathf and Random (the members src uses, real maths).
 using System;
-using Newtonsoft.Json;
 
 namespace UnityEngine
 {
@@ -35,13 +34,11 @@ namespace UnityEngine
         public static Vector3 down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
-        [JsonIgnore]
         public float magnitude
         {
             get { return (float)Math.Sqrt(SqrMagnitude(this)); }
         }
 
-        [JsonIgnore]
         public Vector3 normalized
         {
             get
@@ -70,7 +67,7 @@ namespace UnityEngine
         {
             var diff = target - current;
             float d = diff.magnitude;
-            if (d <= maxDistanceDelta || d == 0f)
+            if (d <= maxDistanceDelta)
             {
                 return target;
             }
@@ -140,7 +137,7 @@ namespace UnityEngine
 
         public static int Range(int min, int max)
         {
-            return max <= min ? min : random.Next(min, max);
+            return random.Next(min, max);
         }
     }
 }

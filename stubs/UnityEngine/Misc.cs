@@ -8,16 +8,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("error: " + message);
@@ -37,7 +27,6 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private static JObject data;
-        private static string loadedFrom;
 
         private static string FilePath
         {
@@ -48,10 +37,9 @@ namespace UnityEngine
         {
             get
             {
-                if (data == null || loadedFrom != FilePath)
+                if (data == null)
                 {
-                    loadedFrom = FilePath;
-                    data = File.Exists(loadedFrom) ? JObject.Parse(File.ReadAllText(loadedFrom)) : new JObject();
+                    data = File.Exists(FilePath) ? JObject.Parse(File.ReadAllText(FilePath)) : new JObject();
                 }
                 return data;
             }
@@ -62,33 +50,15 @@ namespace UnityEngine
             data = null;
         }
 
-        public static string GetString(string key, string defaultValue = "")
+        public static string GetString(string key)
         {
             var v = Data[key];
-            return v != null && v.Type == JTokenType.String ? (string)v : defaultValue;
+            return v != null ? (string)v : "";
         }
 
         public static void SetString(string key, string value)
         {
             Data[key] = value;
-            Save();
-        }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            var v = Data[key];
-            return v != null && v.Type == JTokenType.Integer ? (int)v : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            Data[key] = value;
-            Save();
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Data[key] != null;
         }
 
         public static void Save()
@@ -131,26 +101,18 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        [NonSerialized] public Dictionary<string, int> Integers = new Dictionary<string, int>();
-        [NonSerialized] public List<string> Triggers = new List<string>();
-        public float speed = 1f;
+        public float speed;
 
         public void SetInteger(string name, int value)
         {
-            Integers[name] = value;
         }
 
         public void SetTrigger(string name)
         {
-            if (!Triggers.Contains(name))
-            {
-                Triggers.Add(name);
-            }
         }
 
         public void ResetTrigger(string name)
         {
-            Triggers.Remove(name);
         }
     }
 
@@ -169,7 +131,7 @@ namespace UnityEngine
                 }
                 if (!states.TryGetValue(name, out var state))
                 {
-                    states[name] = state = new AnimationState { name = name };
+                    states[name] = state = new AnimationState();
                 }
                 return state;
             }
@@ -187,7 +149,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name;
         public float time;
         public bool enabled;
     }
@@ -206,8 +167,8 @@ namespace UnityEngine
     public class CapsuleCollider : Collider
     {
         public Vector3 center;
-        public float radius = 0.5f;
-        public float height = 2f;
+        public float radius;
+        public float height;
     }
 
     public class Rigidbody : Component
@@ -249,14 +210,11 @@ namespace UnityEngine
 
     public class AsyncOperation
     {
-        public bool isDone { get; private set; }
-
         public event Action<AsyncOperation> completed;
 
         internal void Complete()
         {
-            isDone = true;
-            completed?.Invoke(this);
+            completed(this);
         }
     }
 }

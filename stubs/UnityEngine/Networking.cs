@@ -1,17 +1,13 @@
 // Stands in for UnityEngine.Networking: there is no network here, so every request ends in a connection error one frame later.
-using System;
-
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         public enum Result
         {
             InProgress,
             Success,
-            ConnectionError,
-            ProtocolError,
-            DataProcessingError
+            ConnectionError
         }
 
         public Result result { get; private set; }
@@ -23,9 +19,9 @@ namespace UnityEngine.Networking
             return new UnityWebRequest();
         }
 
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        public AsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation(this);
+            var op = new AsyncOperation();
             PlayerLoop.NextFrame(() =>
             {
                 result = Result.ConnectionError;
@@ -34,20 +30,6 @@ namespace UnityEngine.Networking
             });
             return op;
         }
-
-        public void Dispose()
-        {
-        }
-    }
-
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request)
-        {
-            webRequest = request;
-        }
-
-        public UnityWebRequest webRequest { get; private set; }
     }
 
     public class DownloadHandler

@@ -12,17 +12,7 @@ namespace UnityEngine
         public string name
         {
             get { return this is Component c ? c.gameObject.m_Name : m_Name; }
-            set
-            {
-                if (this is Component c)
-                {
-                    c.gameObject.m_Name = value;
-                }
-                else
-                {
-                    m_Name = value;
-                }
-            }
+            set { m_Name = value; }
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -37,10 +27,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (!(obj is null))
-            {
-                PlayerLoop.m_DestroyQueue.Add(obj);
-            }
+            PlayerLoop.m_DestroyQueue.Add(obj);
         }
 
         public static bool operator ==(Object a, Object b)
@@ -124,17 +111,12 @@ namespace UnityEngine
 
     public sealed class Coroutine
     {
-        internal Coroutine()
-        {
-        }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
         public ContextMenu(string itemName)

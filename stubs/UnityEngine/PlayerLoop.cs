@@ -164,7 +164,7 @@ namespace UnityEngine
             {
                 return m;
             }
-            for (var t = type; m == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+            for (var t = type; m == null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 m = t.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             }
@@ -189,7 +189,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+                Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
             }
         }
 
@@ -201,11 +201,6 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour mb, string name, float delay)
         {
             var m = FindMethod(mb.GetType(), name);
-            if (m == null)
-            {
-                Debug.LogWarning("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called.");
-                return;
-            }
             invokes.Add(new InvokeCall { target = mb, method = m, due = time + delay });
         }
 
@@ -258,18 +253,6 @@ namespace UnityEngine
                 }
                 MarkDestroyed(go);
             }
-            else if (obj is Component c)
-            {
-                if (!(c is Transform))
-                {
-                    c.m_Destroyed = true;
-                    c.m_GameObject.m_Components.Remove(c);
-                }
-            }
-            else
-            {
-                obj.m_Destroyed = true;
-            }
         }
 
         private static void MarkDestroyed(GameObject go)
@@ -291,7 +274,7 @@ namespace UnityEngine
             {
                 return list;
             }
-            list = type.BaseType == null || type == typeof(Object) ? new List<FieldInfo>() : new List<FieldInfo>(SerializedFields(type.BaseType));
+            list = type == typeof(Object) ? new List<FieldInfo>() : new List<FieldInfo>(SerializedFields(type.BaseType));
             foreach (var f in type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
@@ -316,7 +299,7 @@ namespace UnityEngine
                     foreach (var f in SerializedFields(c.GetType()))
                     {
                         object value = f.GetValue(c);
-                        if (!(value is Delegate || value is IDictionary))
+                        if (!(value is IDictionary))
                         {
                             f.SetValue(pair.Value, CopyValue(value, map));
                         }
@@ -344,7 +327,7 @@ namespace UnityEngine
             map[source.transform] = copy.transform;
             foreach (var c in source.m_Components)
             {
-                if (!(c is Transform) && !c.m_Destroyed)
+                if (!(c is Transform))
                 {
                     map[c] = copy.AddComponentRaw(c.GetType());
                 }
@@ -373,7 +356,7 @@ namespace UnityEngine
                 }
                 return result;
             }
-            if (value is IList list && value.GetType().IsGenericType)
+            if (value is IList list)
             {
                 var result = (IList)Activator.CreateInstance(value.GetType());
                 foreach (var item in list)

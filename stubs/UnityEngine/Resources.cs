@@ -11,27 +11,20 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-        private static readonly string[] keywords = { "name", "active", "components", "children", "fields" };
 
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
             if (typeof(T) == typeof(TextAsset))
             {
-                return File.Exists(file) ? (T)(Object)new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
+                return (T)(Object)new TextAsset(File.ReadAllText(file));
             }
-            if (typeof(T) == typeof(GameObject) || typeof(Component).IsAssignableFrom(typeof(T)))
+            if (!prefabs.TryGetValue(path, out var prefab))
             {
-                if (!prefabs.TryGetValue(path, out var prefab))
-                {
-                    prefab = File.Exists(file) ? new View(path).Build(JObject.Parse(File.ReadAllText(file))) : null;
-                    prefabs[path] = prefab;
-                }
-                return prefab is null ? null : prefab as T ?? prefab.GetComponent<T>();
+                prefab = File.Exists(file) ? new View(path).Build(JObject.Parse(File.ReadAllText(file))) : null;
+                prefabs[path] = prefab;
             }
-            var placeholder = (T)Activator.CreateInstance(typeof(T), true);
-            placeholder.name = Path.GetFileName(path);
-            return placeholder;
+            return prefab as T;
         }
 
         internal static void ClearCache()
@@ -80,18 +73,13 @@ namespace UnityEngine
                 this.path = path;
             }
 
-            private void Warn(string message)
-            {
-                Debug.LogWarning("view " + path + ": " + message);
-            }
-
             public GameObject Build(JObject spec)
             {
                 root = BuildObject(spec, null, Path.GetFileName(path));
                 while (pending.Count > 0)
                 {
                     var (c, values) = pending.Dequeue();
-                    Fill(c, values, true);
+                    Fill(c, values);
                 }
                 foreach (var r in refs)
                 {
@@ -110,28 +98,16 @@ namespace UnityEngine
                     parent.transform.m_Children.Add(go.transform);
                 }
                 var fields = spec["fields"] as JObject;
-                pending.Enqueue((go.transform, (fields?["RectTransform"] ?? fields?["Transform"]) as JObject));
+                pending.Enqueue((go.transform, fields?["RectTransform"] as JObject));
                 foreach (var token in spec["components"] ?? new JArray())
                 {
                     string typeName = (string)token;
-                    if (typeName == "RectTransform" || typeName == "Transform")
+                    if (typeName == "RectTransform")
                     {
                         continue;
                     }
                     var type = FindType(typeName);
-                    if (type == null)
-                    {
-                        Warn("no component type " + typeName);
-                        continue;
-                    }
                     pending.Enqueue((go.AddComponentRaw(type), fields?[typeName] as JObject));
-                }
-                foreach (var prop in fields?.Properties() ?? new JProperty[0])
-                {
-                    if (go.m_Components.Find(c => c.GetType().Name == prop.Name) is null && prop.Name != "Transform")
-                    {
-                        Warn(go.m_Name + " has no component " + prop.Name);
-                    }
                 }
                 foreach (var child in spec["children"] ?? new JArray())
                 {
@@ -154,10 +130,10 @@ namespace UnityEngine
                 }
                 if (typeof(Transform).IsAssignableFrom(type))
                 {
-                    return type.IsInstanceOfType(go.transform) ? go.transform : null;
+                    return go.transform;
                 }
                 var c = go.GetComponent(type);
-                if (c is null && !type.IsAbstract)
+                if (c is null)
                 {
                     c = go.AddComponentRaw(type);
                     pending.Enqueue((c, null));
@@ -198,8 +174,7 @@ namespace UnityEngine
                         return f;
                     }
                 }
-                var p = type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
-                return p != null && p.CanWrite ? p : null;
+                return type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
             }
 
             private static void Set(Component c, MemberInfo m, object value)
@@ -208,7 +183,7 @@ namespace UnityEngine
                 (m as PropertyInfo)?.SetValue(c, value);
             }
 
-            private void Fill(Component c, JObject values, bool autoFill)
+            private void Fill(Component c, JObject values)
             {
                 var type = c.GetType();
                 if (values != null)
@@ -216,23 +191,9 @@ namespace UnityEngine
                     foreach (var prop in values.Properties())
                     {
                         var m = FindMember(type, prop.Name);
-                        if (m == null)
-                        {
-                            Warn(type.Name + " has no field " + prop.Name);
-                            continue;
-                        }
                         given.Add((c, prop.Name));
                         Apply(c, m, prop.Value);
                     }
-                }
-                if (!autoFill)
-                {
-                    return;
-                }
-                int depth = 0;
-                for (var t = c.transform; !(t is null); t = t.m_Parent)
-                {
-                    depth++;
                 }
                 foreach (var f in PlayerLoop.SerializedFields(type))
                 {
@@ -240,7 +201,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (IsObjectType(f.FieldType) && depth < 32)
+                    if (IsObjectType(f.FieldType))
                     {
                         f.SetValue(c, Pick(Child(c.gameObject, f.Name), f.FieldType));
                     }
@@ -261,33 +222,15 @@ namespace UnityEngine
                     refs.Add(() =>
                     {
                         var t = target == "" ? root.transform : root.transform.Find(target);
-                        var picked = t is null ? null : type == typeof(GameObject) ? t.m_GameObject : typeof(Transform).IsAssignableFrom(type) ? t : (Object)t.m_GameObject.GetComponent(type);
-                        if (picked is null)
-                        {
-                            Warn("no " + type.Name + " at @" + target + " for " + m.Name);
-                        }
+                        var picked = type == typeof(GameObject) ? t.m_GameObject : typeof(Transform).IsAssignableFrom(type) ? t : (Object)t.m_GameObject.GetComponent(type);
                         Set(c, m, picked);
                     });
                 }
                 else if (IsObjectType(type) && value is JObject spec)
                 {
-                    string name = (string)spec["name"] ?? m.Name;
-                    var existing = c.transform.m_Children.Find(t => t.m_GameObject.m_Name == name);
-                    var child = existing is null ? BuildObject(spec, c.gameObject, name) : existing.m_GameObject;
+                    var child = BuildObject(spec, c.gameObject, m.Name);
                     var picked = Pick(child, type);
                     Set(c, m, picked);
-                    var extras = new JObject();
-                    foreach (var prop in spec.Properties())
-                    {
-                        if (Array.IndexOf(keywords, prop.Name) < 0)
-                        {
-                            extras.Add(prop.Name, prop.Value);
-                        }
-                    }
-                    if (extras.Count > 0 && picked is Component pc)
-                    {
-                        Fill(pc, extras, false);
-                    }
                 }
                 else if (elementType != null && IsObjectType(elementType) && value.Type == JTokenType.Integer)
                 {
@@ -298,20 +241,9 @@ namespace UnityEngine
                     }
                     Set(c, m, MakeList(type, items));
                 }
-                else if (IsObjectType(type) || elementType != null && IsObjectType(elementType))
-                {
-                    Warn("bad value for " + c.GetType().Name + "." + m.Name);
-                }
                 else
                 {
-                    try
-                    {
-                        Set(c, m, value.ToObject(type));
-                    }
-                    catch (Exception e)
-                    {
-                        Warn("bad value for " + c.GetType().Name + "." + m.Name + ": " + e.Message);
-                    }
+                    Set(c, m, value.ToObject(type));
                 }
             }
         }

@@ -42,11 +42,6 @@ namespace UnityEngine
             set { m_Forward = value; }
         }
 
-        public Transform parent
-        {
-            get { return m_Parent; }
-        }
-
         public int childCount
         {
             get { return m_Children.Count; }

@@ -107,7 +107,6 @@ namespace UnityEngine.UI
             get { return m_Text; }
             set
             {
-                value = value ?? "";
                 if (m_Text == value)
                 {
                     return;

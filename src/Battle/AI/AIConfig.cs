@@ -4,7 +4,6 @@
 /// </summary>
 public class AIConfig
 {
-    public int ID;
     public float SearchRange;
     public float SkillSearchRange_1;
     public float SkillSearchRange_2;

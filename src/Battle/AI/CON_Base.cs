@@ -6,8 +6,7 @@ public abstract class CON_Base : BTPrecondition
     public BattleEntity target;
 
     /// <summary>
-    /// Sets target to the nearest living entity of another camp among the players and the boss, or
-    /// null.
+    /// Sets target to the nearest living entity of another camp, or null.
     /// </summary>
     public BattleEntity GetTarget(AIEntityWorkingData data)
     {
@@ -17,13 +16,7 @@ public abstract class CON_Base : BTPrecondition
         UnityEngine.Vector3 pos = self.GetComponent<MoveComponent>().pos;
         float best = float.MaxValue;
 
-        var candidates = new System.Collections.Generic.List<BattleEntity>(data.battleData.entityComponent.players);
-        if (data.battleData.bossInfo != null && !candidates.Contains(data.battleData.bossInfo))
-        {
-            candidates.Add(data.battleData.bossInfo);
-        }
-
-        foreach (BattleEntity entity in candidates)
+        foreach (BattleEntity entity in data.battleData.entityComponent.players)
         {
             if (entity == self || entity.GetComponent<CampElementComponent>().Camp == camp || entity.GetComponent<RoleStatusComponent>().isDead)
             {

@@ -33,10 +33,7 @@ public class InterruptSequenceQueue
             BaseAction done = current;
             current = null;
             done.Finish();
-            if (current == null)
-            {
-                Next();
-            }
+            Next();
         }
     }
 

@@ -48,13 +48,10 @@ public class FollowMoveAction : MoveAction
 
     public override void frameUpdate(float delta)
     {
-        MoveComponent sourceMove = source == null ? null : source.GetComponent<MoveComponent>();
-        if (sourceMove != null)
-        {
-            move.pos = sourceMove.pos;
-            move.forward = sourceMove.forward;
-            move.commit();
-        }
+        MoveComponent sourceMove = source.GetComponent<MoveComponent>();
+        move.pos = sourceMove.pos;
+        move.forward = sourceMove.forward;
+        move.commit();
         base.frameUpdate(delta);
     }
 }
@@ -75,10 +72,9 @@ public class TraceMoveAction : MoveAction
     public override void frameUpdate(float delta)
     {
         Vector3 velocity = move.forward;
-        RoleStatusComponent status = target == null ? null : target.GetComponent<RoleStatusComponent>();
-        MoveComponent targetMove = target == null ? null : target.GetComponent<MoveComponent>();
+        MoveComponent targetMove = target.GetComponent<MoveComponent>();
 
-        if (targetMove != null && (status == null || !status.isDead))
+        if (!target.GetComponent<RoleStatusComponent>().isDead)
         {
             Vector3 to = targetMove.pos - move.pos;
             float speed = (float)System.Math.Sqrt(velocity.x * velocity.x + velocity.z * velocity.z);
@@ -148,12 +144,9 @@ public class StretchMoveAction : MoveAction
         base.frameUpdate(delta);
 
         ScaleCompent scale = cast.GetComponent<ScaleCompent>();
-        if (scale != null)
-        {
-            float length = System.Math.Min(cast.config.Speed * time, cast.config.MaxLength);
-            scale.scale = new Vector3(1, 1, length);
-            scale.commit();
-        }
+        float length = System.Math.Min(cast.config.Speed * time, cast.config.MaxLength);
+        scale.scale = new Vector3(1, 1, length);
+        scale.commit();
     }
 }
 

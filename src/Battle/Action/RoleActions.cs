@@ -7,12 +7,10 @@ using UnityEngine;
 public class RoleMoveAction : BaseAction
 {
     protected BattleEntity entity;
-    protected BattleData battleData;
 
     public RoleMoveAction(BattleEntity entity, BattleData battleData)
     {
         this.entity = entity;
-        this.battleData = battleData;
     }
 
     public static bool CanMove(BattleEntity entity)
@@ -92,37 +90,23 @@ public class RoleMotionAction : BaseAction
 }
 
 /// <summary>
-/// Turns the hero model by angle degrees about one axis over its duration.
+/// Turns the hero model by angle degrees about y over its duration.
 /// </summary>
 public class HeroModelRotationAction : BaseAction
 {
     private HeroModelComponent model;
     private float angle;
-    private ModolRotaType axis;
 
     public HeroModelRotationAction(BattleEntity entity, float angle, ModolRotaType axis)
     {
         model = entity.GetComponent<HeroModelComponent>();
         this.angle = angle;
-        this.axis = axis;
     }
 
     public override void frameUpdate(float delta)
     {
-        float step = duration > 0 ? angle * System.Math.Min(delta, duration - time) / duration : angle;
         Vector3 euler = model.quaternion;
-        if (axis == ModolRotaType.x)
-        {
-            euler.x += step;
-        }
-        else if (axis == ModolRotaType.y)
-        {
-            euler.y += step;
-        }
-        else
-        {
-            euler.z += step;
-        }
+        euler.y += angle * System.Math.Min(delta, duration - time) / duration;
         model.quaternion = euler;
         model.commit();
         base.frameUpdate(delta);

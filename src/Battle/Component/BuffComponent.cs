@@ -6,9 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 public class BuffComponent : IData
 {
-    public const string ADD_BUFF = "add-buff";
-    public const string REMOVE_BUFF = "remove-buff";
-
     public List<BuffInfo> buffs = new List<BuffInfo>();
 
     public void frameUpdate(float delta)
@@ -35,13 +32,11 @@ public class BuffComponent : IData
                 RemoveBuff(buff);
             }
         }
-        commit();
     }
 
     public void AddBuff(BuffInfo buff)
     {
         buffs.Add(buff);
-        changeProperty(ADD_BUFF, buff);
 
         if (buff.config.Occasion == ExecuteTime.ADD)
         {
@@ -68,7 +63,6 @@ public class BuffComponent : IData
                 RemoveBuff(buff);
             }
         }
-        commit();
     }
 
     public void RemoveAllBuff()
@@ -77,7 +71,6 @@ public class BuffComponent : IData
         {
             RemoveBuff(buff);
         }
-        commit();
     }
 
     private void RemoveBuff(BuffInfo buff)
@@ -91,6 +84,5 @@ public class BuffComponent : IData
         {
             SkillExecutor.RemoveBuff(buff.source, buff.target, buff);
         }
-        changeProperty(REMOVE_BUFF, buff);
     }
 }

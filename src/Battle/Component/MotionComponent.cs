@@ -4,7 +4,6 @@ public class MotionComponent : IData
     public const string MOTION_SPEED_CHANGE = "motion-speed-change";
 
     private MotionState _motion = MotionState.Stand;
-    private float _motionSpeed = 1;
 
     public MotionState motion
     {
@@ -16,13 +15,5 @@ public class MotionComponent : IData
         }
     }
 
-    public float motionSpeed
-    {
-        get { return _motionSpeed; }
-        set
-        {
-            _motionSpeed = value;
-            changeProperty(MOTION_SPEED_CHANGE, _motionSpeed);
-        }
-    }
+    public float motionSpeed = 1;
 }

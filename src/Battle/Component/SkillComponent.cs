@@ -2,13 +2,10 @@ using System.Collections.Generic;
 
 public class SkillComponent : IData
 {
-    public const string SKILL_CHANGE = "skill-change";
-    public const string SELECT_SKILLS = "select-skills";
-
     public List<SkillInfo> skills = new List<SkillInfo>();
 
     /// <summary>
-    /// The choices offered to the player; raised with SELECT_SKILLS (args[0] = the list).
+    /// The choices offered to the player.
     /// </summary>
     public List<SkillInfo> selectSkills = new List<SkillInfo>();
 
@@ -30,7 +27,7 @@ public class SkillComponent : IData
 
     public SkillInfo getSkillByIndex(int index)
     {
-        return index >= 0 && index < skills.Count ? skills[index] : null;
+        return skills[index];
     }
 
     /// <summary>
@@ -43,29 +40,21 @@ public class SkillComponent : IData
 
     public void AddSkillLevel(string configId)
     {
-        SkillInfo skill = GetSkillByConfigId(configId);
-        if (skill != null)
-        {
-            skill.level++;
-            changeProperty(SKILL_CHANGE, skill);
-        }
+        GetSkillByConfigId(configId).level++;
     }
 
     public void AddSkill(SkillInfo skill)
     {
         skills.Add(skill);
-        changeProperty(SKILL_CHANGE, skill);
     }
 
     public void removeSkill(SkillInfo skill)
     {
         skills.Remove(skill);
-        changeProperty(SKILL_CHANGE, skill);
     }
 
     public void setSelectSkills(List<SkillInfo> skills)
     {
         selectSkills = skills;
-        changeProperty(SELECT_SKILLS, skills);
     }
 }

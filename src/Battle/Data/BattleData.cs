@@ -18,8 +18,6 @@ public class BattleData : IData
 
 public class MapInfo : IData
 {
-    public const string REBIRTH_CHANGE = "rebirth-change";
-
     /// <summary>
     /// Enemies of the player still in the fight.
     /// </summary>
@@ -30,7 +28,6 @@ public class MapInfo : IData
     public void rebirthChange()
     {
         rebirthCount++;
-        changeProperty(REBIRTH_CHANGE, rebirthCount);
     }
 }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Newtonsoft.Json;
 
 /// <summary>
 /// Observable entity holding one component per type.
@@ -11,10 +10,8 @@ public class BaseEntity : IData
 
     private Dictionary<Type, object> components = new Dictionary<Type, object>();
 
-    [JsonIgnore]
     public bool isAlive = true;
 
-    [JsonIgnore]
     public float lifeTime;
 
     public T GetComponent<T>()

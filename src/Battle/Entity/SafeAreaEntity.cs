@@ -5,9 +5,6 @@ public class SafeAreaEntity : TransformEntity
 {
     public const string RADIUS_CHANGE = "radius-change";
 
-    public BattleEntityComponent entityComponent;
-    public SkillInfo skill;
-
     private float _radius;
 
     public float radius
@@ -22,8 +19,6 @@ public class SafeAreaEntity : TransformEntity
 
     public SafeAreaEntity(BattleEntityComponent entityComponent, SkillInfo skill)
     {
-        this.entityComponent = entityComponent;
-        this.skill = skill;
         AddComponent<SkillComponent>(new SkillComponent());
         AddComponent<CampElementComponent>(new CampElementComponent());
     }

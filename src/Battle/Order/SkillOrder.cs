@@ -8,14 +8,12 @@ using UnityEngine;
 /// </summary>
 public class SkillOrder : BaseAction
 {
-    protected BattleData battleData;
     protected BattleEntity entity;
 
     public SkillInfo skill;
 
     public SkillOrder(BattleData battleData, BattleEntity entity)
     {
-        this.battleData = battleData;
         this.entity = entity;
     }
 

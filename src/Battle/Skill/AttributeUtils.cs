@@ -15,55 +15,45 @@ public static class AttributeUtils
         RoleInfo roleInfo = entity as RoleInfo ?? entity.GetComponent<RoleInfo>();
         BattleEntity battleEntity = entity as BattleEntity;
 
-        RoleConfig roleConfig = battleEntity != null ? battleEntity.roleConfig : roleInfo == null ? null : roleInfo.config;
-        List<float> baseValues = roleConfig == null ? null : roleConfig.Attributes;
+        RoleConfig roleConfig = battleEntity != null ? battleEntity.roleConfig : roleInfo.config;
+        List<float> baseValues = roleConfig.Attributes;
 
         foreach (BaseFloatAttribute attribute in attributeComponent.attributes)
         {
-            attribute.roleValue = baseValues != null && attribute.type < baseValues.Count ? baseValues[attribute.type] : 0;
+            attribute.roleValue = baseValues[attribute.type];
             attribute.equipValue = 0;
             attribute.skillValue = 0;
         }
 
-        if (roleInfo != null && roleInfo.equipInfos != null)
+        if (roleInfo != null)
         {
             foreach (EquipInfo equip in roleInfo.equipInfos)
             {
-                if (equip == null || equip.itemInfo == null || equip.itemInfo.config == null)
+                if (equip.itemInfo == null)
                 {
                     continue;
                 }
 
                 ItemConfig item = equip.itemInfo.config;
-                for (int i = 0; i < item.AttrTypes.Count && i < item.AttrValues.Count; i++)
+                for (int i = 0; i < item.AttrTypes.Count; i++)
                 {
                     attributeComponent.attributes[item.AttrTypes[i]].equipValue += item.AttrValues[i];
                 }
             }
         }
 
-        SkillComponent skillComponent = entity.GetComponent<SkillComponent>();
-        if (skillComponent != null)
+        foreach (SkillInfo skill in entity.GetComponent<SkillComponent>().skills)
         {
-            foreach (SkillInfo skill in skillComponent.skills)
+            if (skill.skillConfig.CastType != CastType.PASSIVE || skill.level <= 0)
             {
-                if (skill.skillConfig == null || skill.skillConfig.CastType != CastType.PASSIVE || skill.level <= 0)
-                {
-                    continue;
-                }
+                continue;
+            }
 
-                foreach (int id in skill.skillConfig.Effects)
-                {
-                    SkillExecutor.ExecuteSkill(entity, entity, skill, skill.GetEffectConfigById(id));
-                }
+            foreach (int id in skill.skillConfig.Effects)
+            {
+                SkillExecutor.ExecuteSkill(entity, entity, skill, skill.GetEffectConfigById(id));
             }
         }
-
-        foreach (BaseFloatAttribute attribute in attributeComponent.attributes)
-        {
-            attribute.commit();
-        }
-        attributeComponent.commit();
     }
 
     /// <summary>

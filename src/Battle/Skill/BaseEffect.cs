@@ -23,11 +23,6 @@ public class BaseEffect
     /// </summary>
     protected bool ValidTarget(BaseEntity source, BaseEntity target, EffectConfig effect)
     {
-        if (target == null)
-        {
-            return false;
-        }
-
         RoleStatusComponent status = target.GetComponent<RoleStatusComponent>();
         if (status != null && status.isDead)
         {
@@ -39,7 +34,7 @@ public class BaseEffect
             return false;
         }
 
-        CampElementComponent sourceCamp = source == null ? null : source.GetComponent<CampElementComponent>();
+        CampElementComponent sourceCamp = source.GetComponent<CampElementComponent>();
         CampElementComponent targetCamp = target.GetComponent<CampElementComponent>();
         bool sameCamp = sourceCamp == targetCamp || (sourceCamp != null && targetCamp != null && sourceCamp.Camp == targetCamp.Camp);
 
@@ -56,15 +51,15 @@ public class BaseEffect
     }
 
     /// <summary>
-    /// Adds the effect's buffs to the target and returns them (null when the target has no buffs or
-    /// is dead). A buff the target already has from this skill is refreshed; a debuff does not take
-    /// on a target immune to debuffs.
+    /// Adds the effect's buffs to the target and returns them (null when the target is dead). A
+    /// buff the target already has from this skill is refreshed; a debuff does not take on a
+    /// target immune to debuffs.
     /// </summary>
     protected virtual List<BuffInfo> GetBuffByEffect(BaseEntity source, BaseEntity target, SkillInfo skill, EffectConfig effect)
     {
         BuffComponent buffComponent = target.GetComponent<BuffComponent>();
         RoleStatusComponent status = target.GetComponent<RoleStatusComponent>();
-        if (buffComponent == null || (status != null && status.isDead))
+        if (status != null && status.isDead)
         {
             return null;
         }
@@ -84,7 +79,6 @@ public class BaseEffect
             if (buff != null)
             {
                 buff.time = time;
-                buff.commit();
                 buffs.Add(buff);
                 continue;
             }
@@ -100,9 +94,7 @@ public class BaseEffect
             }
             buff.time = time;
             buff.interval = config.Interval;
-            buff.commit();
             buffComponent.AddBuff(buff);
-            buffComponent.commit();
             buffs.Add(buff);
         }
         return buffs;

@@ -29,10 +29,8 @@ public class SkillConfig : IWeight
 /// </summary>
 public class EffectConfig
 {
-    public const int TARGET_SELF = 0;
     public const int TARGET_ENEMY = 1;
 
-    public int ID;
     public int Type;
     public int Target;
     public float Value;
@@ -64,7 +62,6 @@ public class BuffConfig
 /// </summary>
 public class ProjectileConfig
 {
-    public int ID;
     public string Res;
     public float Speed;
     public float Time;

@@ -15,10 +15,6 @@ public static class SkillExecutor
         if (!effects.TryGetValue(type, out effect))
         {
             Type effectType = Type.GetType("Bs.Emitter_Effect_" + type) ?? Type.GetType("Bs.Modifier_Effect_" + type);
-            if (effectType == null)
-            {
-                throw new ArgumentException("no effect class for effect type " + type);
-            }
             effect = (BaseEffect)Activator.CreateInstance(effectType);
             effects[type] = effect;
         }

@@ -16,10 +16,6 @@ public static class SkillUtils
     /// </summary>
     public static void InitSkillEffects(GameApp app, SkillInfo skill)
     {
-        skill.effects.Clear();
-        skill.buffConfigs.Clear();
-        skill.projectileConfigs.Clear();
-
         foreach (int effectId in skill.skillConfig.Effects)
         {
             AddEffect(app.configData, skill, effectId);
@@ -63,11 +59,9 @@ public static class SkillUtils
     public static void InitRoleSkills(GameApp app, RoleInfo info)
     {
         SkillComponent skillComponent = info.GetComponent<SkillComponent>();
-        skillComponent.skills.Clear();
         foreach (string id in info.config.Skills)
         {
             skillComponent.AddSkill(InitSkill(app, id, 1, app.configData.skillConfigs[id]));
         }
-        skillComponent.commit();
     }
 }

@@ -75,11 +75,8 @@ public class BattleLoadingStage : Stage, UpdateAble
         e.aIConfig = aIConfig;
         e.roleMotionAction = new RoleMotionAction(e);
         e.AddComponent<MotionComponent>(new MotionComponent());
-        e.AddComponent<BattleEntityComponent>(battleData.entityComponent);
-        e.AddComponent<DamageComponent>(battleData.damageComponent);
         e.AddComponent<WarnComponent>(battleData.warnComponent);
         e.AddComponent<BulletComponent>(new BulletComponent());
-        e.AddComponent<FxComponent>(new FxComponent());
         if (roleInfo != null)
         {
             e.AddComponent<RoleInfo>(roleInfo);
@@ -100,19 +97,9 @@ public class BattleLoadingStage : Stage, UpdateAble
         return e;
     }
 
-    private List<BattleEntity> Entities()
-    {
-        List<BattleEntity> list = new List<BattleEntity>(battleData.entityComponent.players);
-        if (battleData.bossInfo != null && !list.Contains(battleData.bossInfo))
-        {
-            list.Add(battleData.bossInfo);
-        }
-        return list;
-    }
-
     public void frameUpdate(float delta)
     {
-        foreach (BattleEntity e in Entities())
+        foreach (BattleEntity e in battleData.entityComponent.players.ToArray())
         {
             e.frameUpdate(delta);
             e.commit();
@@ -129,10 +116,6 @@ public class BattleLoadingStage : Stage, UpdateAble
 
     public void secondUpdate()
     {
-        foreach (BattleEntity e in Entities())
-        {
-            e.secondUpdate();
-        }
     }
 
     /// <summary>
