@@ -2,7 +2,8 @@ using RSG;
 using UnityEngine;
 
 /// <summary>
-/// Grants a reward to the player: coins and diamonds to userInfo, heroes unlocked in roleData,
+/// Grants a reward to the player: coins and diamonds to userInfo, heroes to roleData (collected,
+/// ready to claim, for rewardType 0; unlocked for rewardType 1; a status is never lowered),
 /// every other item to itemData; saves what changed and flies the coin and diamond effects. Its
 /// popup view is not in this fragment, so it leaves the stage once granted.
 /// </summary>
@@ -24,9 +25,10 @@ public class RewardSystem : BaseSystem
             if (app.configData.roleConfig.ContainsKey(reward.ItemId))
             {
                 RoleInfo role = app.appData.roleData.GetRoleInfoById(reward.ItemId);
-                if (role.status < (int)ROLE_STATU.UNLOCK)
+                int status = (int)(rewardData.rewardType == 0 ? ROLE_STATU.COLLECTED : ROLE_STATU.UNLOCK);
+                if (role.status < status)
                 {
-                    role.status = (int)ROLE_STATU.UNLOCK;
+                    role.status = status;
                     role.commit();
                     roles = true;
                 }

@@ -154,9 +154,9 @@ public class LevelRewardTests
         Assert.Equal(2, Count(TestGame.Start(dir), 20002));
     }
 
-    /// <summary>The video hero reward needs the hero unlocked; the free hero claim unlocks it and saves.</summary>
+    /// <summary>The free hero claim collects the hero (saved), which opens the video claim; that one unlocks it.</summary>
     [Fact]
-    public void FreeHeroClaimUnlocksTheHero()
+    public void HeroClaimCollectsThenUnlocks()
     {
         string dir = TestGame.NewDataDir();
         var app = AtLevel(3, dir);
@@ -165,8 +165,13 @@ public class LevelRewardTests
         Assert.False(app.appData.levelRewardData.list[2].state2);
 
         Tap(row, "btn_nomal");
-        Assert.Equal((int)ROLE_STATU.UNLOCK, app.appData.roleData.GetRoleInfoById(2).status);
+        Assert.Equal((int)ROLE_STATU.COLLECTED, app.appData.roleData.GetRoleInfoById(2).status);
         Assert.False(On(row, "red_free"));
+        Assert.True(On(row, "red_video"));
+        app = TestGame.Start(dir);
+        Assert.Equal((int)ROLE_STATU.COLLECTED, app.appData.roleData.GetRoleInfoById(2).status);
+        row = Open(app)[2];
+        Assert.True(On(row, "red_video"));
         Tap(row, "btn_video");
         Assert.False(On(row, "red_video"));
         Assert.Equal((int)ROLE_STATU.UNLOCK, TestGame.Start(dir).appData.roleData.GetRoleInfoById(2).status);
@@ -187,7 +192,7 @@ public class LevelRewardTests
         Assert.Equal(110, app.appData.userInfo.diamonds);
         Assert.Equal(2 + 2 * 2, Count(app, 20002));
         Assert.Equal(1, Count(app, 20001));
-        Assert.Equal((int)ROLE_STATU.UNLOCK, app.appData.roleData.GetRoleInfoById(2).status);
+        Assert.Equal((int)ROLE_STATU.COLLECTED, app.appData.roleData.GetRoleInfoById(2).status);
         Assert.False(On(rows[5], "getBtnNode"));
         Assert.All(rows.Take(6), r => Assert.False(On(r, "red_free")));
 
