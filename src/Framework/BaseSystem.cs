@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using RSG;
+using UnityEngine;
 
 public class BaseSystem
 {
@@ -43,6 +44,19 @@ public class BaseSystem
         if (started)
         {
             mediator.DoStart();
+        }
+    }
+
+    // Adds the guide steps (UIStepBase) of a view. Walks every child, inactive ones too: guide
+    // steps are hidden until shown.
+    protected void AddSteps(Transform parent)
+    {
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            Transform child = parent.GetChild(i);
+            UIStepBase step = child.GetComponent<UIStepBase>();
+            if (step != null) AddMediator(step);
+            AddSteps(child);
         }
     }
 

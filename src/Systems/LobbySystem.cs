@@ -20,16 +20,4 @@ public class LobbySystem : BaseSystem
         GameObject.Destroy(view);
         return base.DoStop();
     }
-
-    // Walks every child, inactive ones too: guide steps are hidden until shown.
-    private void AddSteps(Transform parent)
-    {
-        for (int i = 0; i < parent.childCount; i++)
-        {
-            Transform child = parent.GetChild(i);
-            UIStepBase step = child.GetComponent<UIStepBase>();
-            if (step != null) AddMediator(step);
-            AddSteps(child);
-        }
-    }
 }

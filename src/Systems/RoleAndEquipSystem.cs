@@ -12,6 +12,7 @@ public class RoleAndEquipSystem : BaseSystem
         GameObject view = GameObject.Instantiate(app.assetSystem.LoadGameObject("RoleAndEquip/Prefabs/RoleAndEquipView"));
         app.layerSystem.addToUILayer(view.GetComponent<RectTransform>());
         AddMediator(view.GetComponent<RoleAndEquipMediator>());
+        AddSteps(view.transform);
         return base.DoInit();
     }
 }

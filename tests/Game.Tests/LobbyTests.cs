@@ -228,7 +228,7 @@ public class LobbyTests
         Assert.Equal(-45f, TestGame.Find("UIRoleView(Clone)").transform.localEulerAngles.y);
     }
 
-    /// <summary>The guide moves 4, 6, 9 over restarts of the same data; steps show and hide; the jump is kept.</summary>
+    /// <summary>The guide moves 4, 6, 9 over restarts of the same data, and 7, 8 on the hero screen; steps show and hide; the jump is kept.</summary>
     [Fact]
     public void GuideIndexIsKeptAcrossRestarts()
     {
@@ -243,6 +243,10 @@ public class LobbyTests
         Assert.False(Active("Step4"));
         TestGame.Click("hero");
         Assert.False(Active("Step6"));
+        Assert.True(Active("Step7"));
+        TestGame.Find("equipToggle").GetComponent<Toggle>().isOn = true;
+        Assert.False(Active("Step7"));
+        Assert.True(Active("Step8"));
 
         app = TestGame.Start(dir);
         Assert.Equal(9, app.appData.guideData.guideIndex);
