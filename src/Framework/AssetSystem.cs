@@ -1,3 +1,4 @@
+// The game's asset system in a headless form: views from Resources, blank sprites for art that is not in this fragment.
 using UnityEngine;
 
 public class AssetSystem

@@ -1,3 +1,4 @@
+// The game's audio system in a headless form: named clips, no sound.
 using UnityEngine;
 
 public class AudioSystem

@@ -1,3 +1,4 @@
+// The game's transition system in a headless form: prints the transition text where the game shows a popup.
 using System;
 
 public class TransitionSystem

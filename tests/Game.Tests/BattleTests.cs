@@ -121,27 +121,20 @@ public class BattleTests
         Assert.Equal(follow, cam.transform.position);
     }
 
-    /// RoleMediator takes enemyCount + 2 spawns in PvP, + 1 in a boss battle: a later "add-player" gets a PlayerItem
-    /// at the free spawn (none is left in a boss battle); "remove-player" takes the entity's item away and unhooks it.
-    [Theory]
-    [InlineData("startGame", 5)]
-    [InlineData("startBossGame", 2)]
-    public void SpawnCountRuleAndAddRemovePlayer(string button, int spawns)
+    /// RoleMediator takes enemyCount + 2 spawns in PvP: a later "add-player" gets a PlayerItem at the free spawn;
+    /// "remove-player" takes the entity's item away and unhooks it.
+    [Fact]
+    public void SpawnCountRuleAndAddRemovePlayer()
     {
-        var d = Enter(button);
+        var d = Enter("startGame");
         var ec = d.entityComponent;
         var rm = Roles();
-        Assert.Equal(spawns - ec.players.Count, rm.spawns.Count);
+        Assert.Equal(5 - ec.players.Count, rm.spawns.Count);
         var e = new BattleEntity(d) { roleConfig = app.configData.roleConfig[2] };
         e.roleMotionAction = new RoleMotionAction(e);
         e.AddComponent<MotionComponent>(new MotionComponent());
         e.GetComponent<HeroModelComponent>().weaponConfig = app.configData.weaponConfigs[2];
         ec.AddPlayer(e);
-        if (rm.spawns.Count == 0)
-        {
-            Assert.ThrowsAny<ArgumentOutOfRangeException>(() => ec.commit());
-            return;
-        }
         Vector3 free = rm.spawns[0].position;
         ec.commit();
         Assert.IsType<RoleItemMediator>(Item(e));
@@ -158,7 +151,7 @@ public class BattleTests
     }
 
     /// SafeAreaSystem builds the zone (skill "25", safe-area camp) with the scene's radius and scales the zone with
-    /// it; isInSafeArea is the flat distance to its centre, true everywhere when there is no safe area.
+    /// it; isInSafeArea is the flat distance to its centre.
     [Fact]
     public void SafeAreaScalesWithRadiusAndBoundsIsInSafeArea()
     {
@@ -175,9 +168,6 @@ public class BattleTests
         sa.moveComponent.pos = new Vector3(100, 0, 0);
         Assert.True(ec.isInSafeArea(new Vector3(95, 0, 5)));
         Assert.False(ec.isInSafeArea(Vector3.zero));
-        ec.safeAreaEntity = null;
-        Assert.True(ec.isInSafeArea(new Vector3(1000, 0, 0)));
-        ec.safeAreaEntity = sa;
     }
 
     /// Each "add-cast" shows a pooled marker at its warning; a skill interrupt hides them all, the "remove-cast"

@@ -26,16 +26,10 @@ public class BattleEntityComponent : IData
     }
 
     /// <summary>
-    /// Inside the safe area's radius around its position on the ground plane; everywhere when there
-    /// is no safe area.
+    /// Inside the safe area's radius around its position on the ground plane.
     /// </summary>
     public bool isInSafeArea(Vector3 pos)
     {
-        if (safeAreaEntity == null)
-        {
-            return true;
-        }
-
         Vector3 diff = pos - safeAreaEntity.moveComponent.pos;
         diff.y = 0;
         return Vector3.SqrMagnitude(diff) <= safeAreaEntity.radius * safeAreaEntity.radius;
