@@ -504,6 +504,7 @@ public class LevelRewardItemMediator : BaseMediator
                             data.commit();
                             if (data.config.LevelReward[j] == 1001 || data.config.LevelReward[j]  == 1002)
                             {
+                                rewardtype = 1;
                                 //获取箱子奖励
                                 for (int n = 0; n < data.config.LevelRewardNums[j]; n++)
                                 {

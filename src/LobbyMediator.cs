@@ -325,6 +325,12 @@ public class LobbyMediator : BaseMediator, IDragHandler, UpdateAble
     {
         var danRew = app.appData.danRewardData.list.Find(reward => reward.config.ID == app.appData.userInfo.Dan);
         var starImgIcon = 1;
+        // The stars of an earlier call are cleared first, so the grid shows only the current tier's.
+        for (var i = 0; i < starGrid.transform.childCount; i++)
+        {
+            var star = starGrid.transform.GetChild(i);
+            if (star != starImg.transform) Destroy(star.gameObject);
+        }
         // One star per star the tier has. Stars up to DanStar use lobby_star1 and the rest use
         // lobby_star2. With Star 5 and DanStar 3, three lobby_star1 and two lobby_star2 are made.
         for (var i = 1; i <= danRew.config.Star; i++)

@@ -130,9 +130,11 @@ public class RoleInfoMediator : BaseMediator
     {
         if (app.appData.userInfo.selectRoleId > app.configData.roleConfig.Keys.Min())
         {
-            for (int i = app.appData.roleData.roles.Count - 1; i >= 0; i--)
+            // The list is sorted for display; stepping goes by id.
+            List<RoleInfo> roles = app.appData.roleData.roles.OrderBy(role => role.roleId).ToList();
+            for (int i = roles.Count - 1; i >= 0; i--)
             {
-                RoleInfo r = app.appData.roleData.roles[i];
+                RoleInfo r = roles[i];
                 if (r.status >= (int)ROLE_STATU.UNLOCK && app.appData.userInfo.selectRoleId > r.roleId)
                 {
                     app.appData.userInfo.selectRoleId = r.roleId;
@@ -155,9 +157,10 @@ public class RoleInfoMediator : BaseMediator
     {
         if (app.appData.userInfo.selectRoleId < app.configData.roleConfig.Keys.Max())
         {
-            for (int i = 0; i < app.appData.roleData.roles.Count; i++)
+            List<RoleInfo> roles = app.appData.roleData.roles.OrderBy(role => role.roleId).ToList();
+            for (int i = 0; i < roles.Count; i++)
             {
-                RoleInfo r = app.appData.roleData.roles[i];
+                RoleInfo r = roles[i];
                 if (r.status >= (int)ROLE_STATU.UNLOCK && app.appData.userInfo.selectRoleId < r.roleId)
                 {
                     app.appData.userInfo.selectRoleId = r.roleId;

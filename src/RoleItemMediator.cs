@@ -55,18 +55,20 @@ public class RoleItemMediator : BaseMediator
         battleData = (BattleData)stageData;
         // This holds a layer index, not a bit mask; a raycast mask would need 1 << mask.
         mask = LayerMask.NameToLayer("Barrier");
+        // A pooled item comes back with its model hidden by DoStop.
+        hero.gameObject.SetActive(true);
         // Child names containing "Body" or "Head" become the lookup keys for roleConfig.Body and
-        // roleConfig.Head. Two children with the same name throw on Add.
+        // roleConfig.Head; a pooled item's second init finds the same keys again.
         for (int i = 0; i < hero.transform.childCount; i++)
         {
             GameObject go = hero.transform.GetChild(i).gameObject;
             string name = go.name;
             if(name.IndexOf("Body")>=0)
             {
-                bodiesByName.Add(name,go.transform);
+                bodiesByName[name] = go.transform;
             }else if(name.IndexOf("Head")>=0)
             {
-                headsByName.Add(name,go.transform);
+                headsByName[name] = go.transform;
             }
         }
 
@@ -79,7 +81,7 @@ public class RoleItemMediator : BaseMediator
             {
                 GameObject go = prop.GetChild(i).gameObject;
                 string name = go.name;
-                weaponByName.Add(name,go.transform);
+                weaponByName[name] = go.transform;
             }
         }
 
@@ -102,7 +104,8 @@ public class RoleItemMediator : BaseMediator
         modelComponent.unregist("quaternion-change",OnModelQuaternionChange);
         soundComponent.unregist(SoundComponent.PLAY_SOUND,OnSoundPlay);
         statusComponent.unregist("isDead-change", OnDead);
-        Destroy(hero.gameObject);
+        // The item goes back to the pool, so its model is hidden, not destroyed.
+        hero.gameObject.SetActive(false);
         bulletPos = null;
         return base.DoStop();
     }
@@ -130,11 +133,16 @@ public class RoleItemMediator : BaseMediator
             soundComponent.regist(SoundComponent.PLAY_SOUND,OnSoundPlay);
 
             // Only the player's item carries the audio listener, so 3D sounds are heard from the
-            // player instead of the camera.
-            if(_roleEntity == battleData.playerInfo)
+            // player instead of the camera; a reused item keeps one listener, on for the player only.
+            AudioListener listener = gameObject.GetComponent<AudioListener>();
+            if(_roleEntity == battleData.playerInfo && listener == null)
             {
-                Camera.main.gameObject.GetComponent<AudioListener>().enabled = false;
-                gameObject.AddComponent<AudioListener>();
+                listener = gameObject.AddComponent<AudioListener>();
+            }
+            if(listener != null)
+            {
+                listener.enabled = _roleEntity == battleData.playerInfo;
+                Camera.main.gameObject.GetComponent<AudioListener>().enabled = !listener.enabled;
             }
 
             // The boss gets a larger hit capsule to match its bigger model.
@@ -179,15 +187,20 @@ public class RoleItemMediator : BaseMediator
     protected virtual void RefreshHeroModel()
     {
 
-        // Throws KeyNotFoundException when the config names a part the model lacks. A body or head
-        // shown for an earlier entity is never hidden, so a reused item can end up showing two.
+        // Throws KeyNotFoundException when the config names a part the model lacks. The body and
+        // head shown for an earlier entity are hidden first, so a reused item shows only one.
+        if(currentBody != null)
+        {
+            currentBody.SetActive(false);
+            currentHead.SetActive(false);
+        }
         currentBody = bodiesByName[_roleEntity.roleConfig.Body].gameObject;
        currentHead = headsByName[_roleEntity.roleConfig.Head].gameObject;
        currentBody.SetActive(true);
        currentHead.SetActive(true);
 
        hero.transform.localPosition = Vector3.zero;
-       hero.transform.localEulerAngles = Vector3.down;
+       hero.transform.localEulerAngles = Vector3.zero;
        hero.transform.localScale = Vector3.one;
 
        // Hide the previous weapon before showing the new one so that a reused item shows only one.

@@ -21,6 +21,8 @@ public class RoleMediator: BaseMediator
     private List<RoleItemMediator> usedRoles = new List<RoleItemMediator>();
     private List<RoleItemMediator> unusedRoles = new List<RoleItemMediator>();
 
+    private Dictionary<RoleItemMediator, Transform> spawnByRole = new Dictionary<RoleItemMediator, Transform>();
+
     private BattleData battleData;
 
     /// <summary>
@@ -88,12 +90,13 @@ public class RoleMediator: BaseMediator
 
         RoleItemMediator mediator;
 
-        // A pooled item is reused regardless of its prefab type, so a boss may receive a plain
-        // role item and the reverse.
-        if(unusedRoles.Count >0)
+        // A pooled item is reused only for an entity of its kind: boss items for the boss, plain
+        // items for the rest.
+        int index = unusedRoles.FindIndex(r => (r is BossItemMediator) == (entity == battleData.bossInfo));
+        if(index >= 0)
         {
-            mediator = unusedRoles[0];
-            unusedRoles.RemoveAt(0);
+            mediator = unusedRoles[index];
+            unusedRoles.RemoveAt(index);
         }else
         {
             if(entity == battleData.bossInfo)
@@ -117,9 +120,11 @@ public class RoleMediator: BaseMediator
 
         usedRoles.Add(mediator);
 
-        // Each spawn point is used once; adding more entities than there are spawns left throws.
+        // Each spawn point is held by one item until its entity is removed; adding more entities
+        // than there are free spawns throws.
         Transform spawn = spawns[0];
         spawns.RemoveAt(0);
+        spawnByRole[mediator] = spawn;
         // A fresh path drops any route left from an earlier life of the entity, and commit tells
         // listeners about the new position.
         entity.GetComponent<MoveComponent>().path = new NavMeshPath();
@@ -137,6 +142,7 @@ public class RoleMediator: BaseMediator
             {
                 system.RemoveBean(usedRoles[i]);
                 unusedRoles.Add(usedRoles[i]);
+                spawns.Add(spawnByRole[usedRoles[i]]);
                 // Removing while moving forward skips the next element; this is harmless only
                 // while an entity has at most one item.
                 usedRoles.Remove(usedRoles[i]);

@@ -75,6 +75,7 @@ public class WarnItemMediator: BaseMediator
             // first frame is drawn.
             OnPosChange(null);
             OnDirectionChange(null);
+            ScaleChange(scaleCompent.scale);
 
 
 

@@ -20,15 +20,14 @@ namespace Bs
                 return;
             AttributeComponent data = target.GetComponent<AttributeComponent>();
             float temp = GetFinalValue(data.attack.roleValue + data.attack.equipValue, effect, skill.level);
-            data.attack.buffValue += temp;
+            data.attack.buffValue += KeepBuffAmount(target, skill, effect, temp);
             data.attack.commit();
         }
         public override void RemoveBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {
             AttributeComponent data = target.GetComponent<AttributeComponent>();
-            // The bonus is recomputed from the current base attack. If role or equipment attack
-            // changed while the buff was active, the amount removed differs from the amount added.
-            float temp = GetFinalValue(data.attack.roleValue + data.attack.equipValue, effect, skill.level);
+            // Takes off what the buff added, even if the base or the skill level changed meanwhile.
+            float temp = TakeBuffAmount(target, skill, effect);
             data.attack.buffValue -= temp;
             data.attack.commit();
         }

@@ -22,7 +22,7 @@ namespace Bs
 
             AttributeComponent data = target.GetComponent<AttributeComponent>();
             float temp = GetFinalValue(data.critical.roleValue + data.critical.equipValue, effect, skill.level);
-            data.critical.buffValue += temp;
+            data.critical.buffValue += KeepBuffAmount(target, skill, effect, temp);
             data.critical.commit();
         }
         
@@ -30,9 +30,8 @@ namespace Bs
         {
 
             AttributeComponent data = target.GetComponent<AttributeComponent>();
-            // The removed amount is recomputed from current base crit and matches the added amount
-            // only if base crit did not change.
-            float temp = GetFinalValue(data.critical.roleValue + data.critical.equipValue, effect, skill.level);
+            // Takes off what the buff added, even if the base or the skill level changed meanwhile.
+            float temp = TakeBuffAmount(target, skill, effect);
             data.critical.buffValue -= temp;
             data.critical.commit();
         }

@@ -20,16 +20,15 @@ namespace Bs
                 return;
             AttributeComponent data = target.GetComponent<AttributeComponent>();
             float temp = GetFinalValue(data.cure.roleValue + data.cure.equipValue, effect, skill.level);
-            data.cure.buffValue += temp;
+            data.cure.buffValue += KeepBuffAmount(target, skill, effect, temp);
             data.cure.commit();        
         }
       
         public override void RemoveBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {
             AttributeComponent data = target.GetComponent<AttributeComponent>();
-            // The removed amount is recomputed from current base cure and matches the added amount
-            // only if that base did not change.
-            float temp = GetFinalValue(data.cure.roleValue + data.cure.equipValue, effect, skill.level);
+            // Takes off what the buff added, even if the base or the skill level changed meanwhile.
+            float temp = TakeBuffAmount(target, skill, effect);
             data.cure.buffValue -= temp;
             data.cure.commit();
         }

@@ -122,7 +122,7 @@ public class BattleTests
     }
 
     /// RoleMediator takes enemyCount + 2 spawns in PvP: a later "add-player" gets a PlayerItem at the free spawn;
-    /// "remove-player" takes the entity's item away and unhooks it.
+    /// "remove-player" takes the entity's item away, unhooks it and frees its spawn; re-adding reuses item and spawn.
     [Fact]
     public void SpawnCountRuleAndAddRemovePlayer()
     {
@@ -148,6 +148,12 @@ public class BattleTests
         model.quaternion = new Vector3(0, 90, 0);
         model.commit();
         Assert.Equal(Vector3.zero, item.ModelParent.localEulerAngles);
+        TestGame.Frames(1);
+        ec.AddPlayer(e);
+        ec.commit();
+        Assert.Same(item, Item(e));
+        Assert.True(item.hero.gameObject.activeInHierarchy);
+        Assert.Equal(free, e.moveComponent.pos);
     }
 
     /// SafeAreaSystem builds the zone (skill "25", safe-area camp) with the scene's radius and scales the zone with
@@ -170,8 +176,8 @@ public class BattleTests
         Assert.False(ec.isInSafeArea(Vector3.zero));
     }
 
-    /// Each "add-cast" shows a pooled marker at its warning; a skill interrupt hides them all, the "remove-cast"
-    /// that follows is harmless and returns them to the pool, where the next warning finds one.
+    /// Each "add-cast" shows a pooled marker at its warning; a skill interrupt hides them all, the "remove-cast" that
+    /// follows is harmless and returns them to the pool, where the next warning finds one, at its own scale.
     [Fact]
     public void WarningMarkersPairAddWithRemoveOrInterrupt()
     {
@@ -183,6 +189,8 @@ public class BattleTests
         var shown = Markers();
         Assert.Equal(2, shown.Count);
         Assert.All(shown, m => Assert.Equal(m.warnEntity.moveComponent.pos, m.transform.position));
+        shown.ForEach(m => { var sc = m.warnEntity.GetComponent<ScaleCompent>(); sc.scale = new Vector3(2, 2, 2); sc.commit(); });
+        Assert.All(shown, m => Assert.Equal(new Vector3(2, 2, 2), m.transform.localScale));
         Assert.Equal(d.warnComponent.casts, shown.Select(m => m.warnEntity));
         Interrupt(p, s);
         Assert.Empty(Markers());
@@ -190,7 +198,7 @@ public class BattleTests
         Assert.DoesNotContain("Exception", Output(() => TestGame.Frames(60)));
         Assert.Empty(d.warnComponent.casts);
         SkillExecutor.ExecuteSkill(p, s);
-        Assert.Single(Markers());
+        Assert.Equal(Vector3.one, Markers().Single().transform.localScale);
         Assert.Equal(2, Markers(false).Count);
     }
 
@@ -289,8 +297,8 @@ public class BattleTests
         Assert.False(p.IsCanCast(s3));
     }
 
-    /// Buff skills: 22's ADD buff raises attack until its time is up and removal restores it; 19 stuns its target
-    /// (no casting) for 2 s; 15's interrupt immunity stops 20's interrupt until InterruptSkill removes that buff;
+    /// Buff skills: 22's ADD buff raises attack until its time is up and removal takes off what it added, though gear
+    /// changed meanwhile; 19 stuns its target (no casting) for 2 s; 15's interrupt immunity stops 20's interrupt until InterruptSkill removes that buff;
     /// 24's INTERVAL buff re-applies its cure buff every 2 s.
     [Fact]
     public void BuffSkillsModifyUntilRemoved()
@@ -303,8 +311,9 @@ public class BattleTests
         SkillOrder.Queue(p, Skill(p, "22"), null);
         Until(() => attack.buffValue > 0);
         Assert.Equal(before + (attack.roleValue + attack.equipValue) * 0.3f, attack.value, 3);
+        attack.equipValue += 50;
         Assert.InRange(Until(() => attack.buffValue == 0), 148, 152);
-        Assert.Equal(before, attack.value);
+        Assert.Equal(before + 50, attack.value);
 
         var eStatus = e.GetComponent<RoleStatusComponent>();
         var s19 = Skill(p, "19");

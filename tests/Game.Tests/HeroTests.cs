@@ -62,6 +62,19 @@ public class HeroTests
         Assert.Equal((int)ROLE_STATU.UNLOCK, app.appData.roleData.GetRoleInfoById(1).status);
     }
 
+    /// The left arrow steps to the nearest lower id among unlocked heroes, whatever the display order.
+    [Fact]
+    public void LeftArrowStepsToTheNearestLowerUnlockedId()
+    {
+        var app = TestGame.Start();
+        app.appData.roleData.GetRoleInfoById(2).status = (int)ROLE_STATU.UNLOCK;
+        new ChangeUseHeroCmd(app).Send(app.appData.roleData.GetRoleInfoById(3));
+        TestGame.Click("hero");
+        Tile(4).Btn.onClick.Invoke();
+        TestGame.Click("BtnLeft");
+        Assert.Equal("大法师", TestGame.Text("Txt_NickName"));
+    }
+
     /// Heroes sort by status (high first), quality, then id, and split into the locked and unlocked lists.
     [Fact]
     public void HeroListSortsByStatusQualityIdIntoLockedAndUnlocked()

@@ -67,6 +67,8 @@ public class LobbyTests
         Assert.Equal("7", TestGame.Text("diamondTxt"));
         Assert.Equal(25f / app.appData.levelRewardData.list[0].config.Exp, TestGame.Find("expBar").GetComponent<Image>().fillAmount);
         Assert.Equal(app.configData.danConfigs[2].Name, TestGame.Text("danTxt"));
+        TestGame.Frames(1);
+        Assert.Equal(app.configData.danConfigs[2].Star, TestGame.Find("starGrid").transform.childCount);
         Assert.Equal("极品首饰", TestGame.Text("newbieText"));
         user.level = 2;
         user.newbieEquipTime = 4;

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Base of the effect classes in Bs; effects hold no state, so one instance serves all.
+/// Base of the effect classes in Bs; one instance serves all, keeping only what each ADD buff added.
 /// </summary>
 public class BaseEffect
 {
+    private Dictionary<(BaseEntity, SkillInfo, EffectConfig), float> buffAmounts = new Dictionary<(BaseEntity, SkillInfo, EffectConfig), float>();
+
     public virtual void ExecuteSkill(BaseEntity source, BaseEntity target, SkillInfo skill, EffectConfig effect)
     {
     }
@@ -48,6 +50,28 @@ public class BaseEffect
     protected float GetFinalValue(float baseValue, EffectConfig effect, int level)
     {
         return baseValue * (effect.Value + effect.LevelValue * (level - 1)) / 100f;
+    }
+
+    /// <summary>
+    /// Notes the amount a buff adds to its target and returns it, so that removal takes off the same
+    /// amount even when the base it was scaled from or the skill level has changed since.
+    /// </summary>
+    protected float KeepBuffAmount(BaseEntity target, SkillInfo skill, EffectConfig effect, float amount)
+    {
+        float kept;
+        buffAmounts.TryGetValue((target, skill, effect), out kept);
+        buffAmounts[(target, skill, effect)] = kept + amount;
+        return amount;
+    }
+
+    /// <summary>
+    /// The amount the buff added to its target (0 when it added none), forgotten once taken.
+    /// </summary>
+    protected float TakeBuffAmount(BaseEntity target, SkillInfo skill, EffectConfig effect)
+    {
+        float amount;
+        buffAmounts.Remove((target, skill, effect), out amount);
+        return amount;
     }
 
     /// <summary>
