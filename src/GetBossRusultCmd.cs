@@ -32,7 +32,7 @@ public class GetBossRusultCmd : MsgCmd
 		for (int i = 0; i < shopCount; i++)
 		{
 			//根据宝箱表找到对应的配置id,从配置表里打开宝箱给玩家发放道具
-			BoxConfig boxConfig = Utils.GetItemByWeight(app.configData.boxByBoxIdConfigs[itemConfig.Param[i]].FindAll((box) => { return box.LevelRange.Count == 0 || box.LevelRange.IndexOf(app.appData.userInfo.level) >= 0; })) as BoxConfig;
+			BoxConfig boxConfig = Utils.GetItemByWeight(app.configData.boxByBoxIdConfigs[itemConfig.Param[i]].FindAll((box) => { return box.LevelRange.Count == 0 || box.LevelRange.IndexOf(app.appData.userInfo.level) >= 0; }));
 
 			//道具Id不是0则执行事情
 			if (0 != boxConfig.ItemId)

@@ -119,7 +119,7 @@ public class GetSelectSkillsCmd : MsgCmd
 
 		for(int i = 0; i < count && skills.Count > 0; i ++)
 		{
-			SkillConfig skillConfig = Utils.GetItemByWeight(skills) as SkillConfig;
+			SkillConfig skillConfig = Utils.GetItemByWeight(skills);
 
 			res.Add(skillConfig);
 			// Removes from the caller's list, which is mutated.

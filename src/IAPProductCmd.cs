@@ -1,7 +1,6 @@
 using RSG;
 using System;
 using System.Collections.Generic;
-using System.Numerics;
 using UnityEngine;
 
 public class IAPProductCmd : MsgCmd
@@ -71,7 +70,7 @@ public class IAPProductCmd : MsgCmd
                         {
                             RewardInfo r = new RewardInfo();
                             r.ItemId = b.ItemId;
-                            r.Count = (BigInteger)b.ItemNum;
+                            r.Count = b.ItemNum;
                             r.Level = b.Level;
                             r.Quality = b.Quality;
                             rewards.Add(r);
@@ -81,19 +80,19 @@ public class IAPProductCmd : MsgCmd
                 int mul = 1;
                 RewardInfo info = new RewardInfo();
                 info.ItemId = 20006;
-                info.Count = (BigInteger)(3 * mul);
+                info.Count = 3 * mul;
                 info.Level = 0;
                 info.Quality = 0;
                 rewards.Add(info);
                 info = new RewardInfo();
                 info.ItemId = 20002;
-                info.Count = (BigInteger)(5 * mul);
+                info.Count = 5 * mul;
                 info.Level = 0;
                 info.Quality = 0;
                 rewards.Add(info);
                 info = new RewardInfo();
                 info.ItemId = 20001;
-                info.Count = (BigInteger)(3 * mul);
+                info.Count = 3 * mul;
                 info.Level = 0;
                 info.Quality = 0;
                 rewards.Add(info);
@@ -148,7 +147,7 @@ public class IAPProductCmd : MsgCmd
                 if (b.ItemId != 0)
                 {
                     r.ItemId = b.ItemId;
-                    r.Count = (BigInteger)b.ItemNum;
+                    r.Count = b.ItemNum;
                     r.Level = b.Level;
                     r.Quality = b.Quality;
                     data.rewardList.Add(r);

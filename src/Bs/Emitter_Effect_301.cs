@@ -19,7 +19,7 @@ namespace Bs
             // 12 and Speed 6 give 2 seconds. Speed changes later in this method do not alter it.
             bullet.lifeTime = skill.skillConfig.Range / bullet.config.Speed;
             bullet.commit();
-            ((AttributeComponent)bullet.GetComponent<AttributeComponent>()).attack.roleValue = GetFinalValue(attr.attackValue, effect, skill.level);
+            bullet.GetComponent<AttributeComponent>().attack.roleValue = GetFinalValue(attr.attackValue, effect, skill.level);
             MoveComponent bullet_move= bullet.GetComponent<MoveComponent>();
             bullet_move.forward = move.forward;
             // Only normal attacks scale bullet speed by attack speed. An attack speed of 1.5 makes
@@ -38,17 +38,17 @@ namespace Bs
             bullets.addBullet(bullet);
             bullets.commit();
 
-            ((DirectionMoveAction)bullet.GetAction<DirectionMoveAction>()).isComplete = false;
-            ((DirectionMoveAction)bullet.GetAction<DirectionMoveAction>()).duration = bullet.lifeTime;
+            bullet.GetAction<DirectionMoveAction>().isComplete = false;
+            bullet.GetAction<DirectionMoveAction>().duration = bullet.lifeTime;
             bullet.AddAction(bullet.GetAction<DirectionMoveAction>());
             // Buffs from the effect are attached to the bullet first. Then the caster's
             // ATTACK_BEFORE buffs run against the bullet, so they can change it before any hit.
-            GetBuffByEffect(source, (BaseEntity)bullet, skill,  effect);    
+            GetBuffByEffect(source, bullet, skill,  effect);    
             for (int i = 0; i < buffs.buffs.Count; i++)
             {
                 if (buffs.buffs[i].config.Occasion == ExecuteTime.ATTACK_BEFORE)
                 {
-                    SkillExecutor.ExecuteBuff(source, (BaseEntity)bullet, buffs.buffs[i]);
+                    SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
 

@@ -18,23 +18,23 @@ namespace Bs
             // It is not tied to range or speed.
             bullet.lifeTime = skill.skillConfig.CastTime;
             bullet.commit();
-            ((AttributeComponent)bullet.GetComponent<AttributeComponent>()).attack.roleValue = GetFinalValue(attr.attackValue, effect, skill.level);
+            bullet.GetComponent<AttributeComponent>().attack.roleValue = GetFinalValue(attr.attackValue, effect, skill.level);
 
             MoveComponent bullet_move = bullet.GetComponent<MoveComponent>();
             bullet_move.pos = pos.rightGunPos;
             bullet_move.forward = move.forward;
             bullet_move.commit();
 
-            ((FollowMoveAction)bullet.GetAction<FollowMoveAction>()).source = (BaseEntity)source;
-            ((FollowMoveAction)bullet.GetAction<FollowMoveAction>()).duration = skill.skillConfig.CastTime;
-            ((FollowMoveAction)bullet.GetAction<FollowMoveAction>()).isComplete = false;
+            bullet.GetAction<FollowMoveAction>().source = source;
+            bullet.GetAction<FollowMoveAction>().duration = skill.skillConfig.CastTime;
+            bullet.GetAction<FollowMoveAction>().isComplete = false;
             bullet.AddAction(bullet.GetAction<FollowMoveAction>());
-            GetBuffByEffect(source, (BaseEntity)bullet, skill,  effect);
+            GetBuffByEffect(source, bullet, skill,  effect);
             for (int i = 0; i < buffs.buffs.Count; i++)
             {
                 if (buffs.buffs[i].config.Occasion == ExecuteTime.ATTACK_BEFORE)
                 {
-                    SkillExecutor.ExecuteBuff(source, (BaseEntity)bullet, buffs.buffs[i]);
+                    SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
             

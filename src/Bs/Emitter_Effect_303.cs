@@ -19,7 +19,7 @@ namespace Bs
             // flight use the same lifetime.
             bullet.lifeTime = skill.skillConfig.Range / bullet.config.Speed;
             bullet.commit();
-            ((AttributeComponent)bullet.GetComponent<AttributeComponent>()).attack.roleValue = GetFinalValue(attr.attackValue, effect, skill.level);
+            bullet.GetComponent<AttributeComponent>().attack.roleValue = GetFinalValue(attr.attackValue, effect, skill.level);
             MoveComponent bullet_move = bullet.GetComponent<MoveComponent>();
             // The bullet is aimed at the skill's target point, not along the caster's facing, and
             // the aim is kept flat on the ground plane.
@@ -39,24 +39,24 @@ namespace Bs
             //记录目标  
             if (skill.skillTarget.Count > 0)
             {
-                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).perFrameAngle = bullet.config.RotateAngle;
-                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).target = skill.skillTarget[0];
-                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).isComplete = false;
-                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).duration = bullet.lifeTime;
+                bullet.GetAction<TraceMoveAction>().perFrameAngle = bullet.config.RotateAngle;
+                bullet.GetAction<TraceMoveAction>().target = skill.skillTarget[0];
+                bullet.GetAction<TraceMoveAction>().isComplete = false;
+                bullet.GetAction<TraceMoveAction>().duration = bullet.lifeTime;
                 bullet.AddAction(bullet.GetAction<TraceMoveAction>());
             }
             else
             {
-                ((DirectionMoveAction)bullet.GetAction<DirectionMoveAction>()).isComplete = false;
-                ((DirectionMoveAction)bullet.GetAction<DirectionMoveAction>()).duration = bullet.lifeTime;
+                bullet.GetAction<DirectionMoveAction>().isComplete = false;
+                bullet.GetAction<DirectionMoveAction>().duration = bullet.lifeTime;
                 bullet.AddAction(bullet.GetAction<DirectionMoveAction>());
             }
-            GetBuffByEffect(source, (BaseEntity)bullet, skill,  effect);
+            GetBuffByEffect(source, bullet, skill,  effect);
             for (int i = 0; i < buffs.buffs.Count; i++)
             {
                 if (buffs.buffs[i].config.Occasion == ExecuteTime.ATTACK_BEFORE)
                 {
-                    SkillExecutor.ExecuteBuff(source, (BaseEntity)bullet, buffs.buffs[i]);
+                    SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
          

@@ -18,7 +18,7 @@ namespace Bs
             // or speed.
             bullet.lifeTime = bullet.config.Time;
             bullet.commit();
-            ((AttributeComponent)bullet.GetComponent<AttributeComponent>()).attack.roleValue = attr.attackValue;
+            bullet.GetComponent<AttributeComponent>().attack.roleValue = attr.attackValue;
             MoveComponent bullet_move= bullet.GetComponent<MoveComponent>();
             bullet_move.forward = move.forward;
             // The bullet is placed directly at the target point and held there by KeepPosAction
@@ -29,15 +29,15 @@ namespace Bs
             bullets.addBullet(bullet);
             bullets.commit();
 
-            ((KeepPosAction)bullet.GetAction<KeepPosAction>()).isComplete = false;
-            ((KeepPosAction)bullet.GetAction<KeepPosAction>()).duration = bullet.lifeTime;
+            bullet.GetAction<KeepPosAction>().isComplete = false;
+            bullet.GetAction<KeepPosAction>().duration = bullet.lifeTime;
             bullet.AddAction(bullet.GetAction<KeepPosAction>());
-            GetBuffByEffect(source, (BaseEntity)bullet, skill,  effect);
+            GetBuffByEffect(source, bullet, skill,  effect);
             for (int i = 0; i < buffs.buffs.Count; i++)
             {
                 if (buffs.buffs[i].config.Occasion == ExecuteTime.ATTACK_BEFORE)
                 {
-                    SkillExecutor.ExecuteBuff(source, (BaseEntity)bullet, buffs.buffs[i]);
+                    SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
          

@@ -18,7 +18,7 @@ namespace Bs
             // right gun, and StretchMoveAction drives it for that time.
             bullet.lifeTime = bullet.config.Time;
             bullet.commit();
-            ((AttributeComponent)bullet.GetComponent<AttributeComponent>()).attack.roleValue = attr.attackValue;
+            bullet.GetComponent<AttributeComponent>().attack.roleValue = attr.attackValue;
             MoveComponent bullet_move= bullet.GetComponent<MoveComponent>();
             bullet_move.forward = move.forward;
             bullet_move.pos = pos.rightGunPos;
@@ -27,15 +27,15 @@ namespace Bs
             bullets.addBullet(bullet);
             bullets.commit();
 
-            ((StretchMoveAction)bullet.GetAction<StretchMoveAction>()).isComplete = false;
-            ((StretchMoveAction)bullet.GetAction<StretchMoveAction>()).duration = bullet.lifeTime;
+            bullet.GetAction<StretchMoveAction>().isComplete = false;
+            bullet.GetAction<StretchMoveAction>().duration = bullet.lifeTime;
             bullet.AddAction(bullet.GetAction<StretchMoveAction>());
-            GetBuffByEffect(source, (BaseEntity)bullet, skill,  effect);           
+            GetBuffByEffect(source, bullet, skill,  effect);           
             for (int i = 0; i < buffs.buffs.Count; i++)
             {
                 if (buffs.buffs[i].config.Occasion == ExecuteTime.ATTACK_BEFORE)
                 {
-                    SkillExecutor.ExecuteBuff(source, (BaseEntity)bullet, buffs.buffs[i]);
+                    SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
          

@@ -31,7 +31,7 @@ namespace Bs
             BulletEntity bullet = new BulletEntity(source, skill, effect);
             bullet.lifeTime = bullet.config.Time;
             bullet.commit();
-            ((AttributeComponent)bullet.GetComponent<AttributeComponent>()).attack.roleValue = attr.attackValue;
+            bullet.GetComponent<AttributeComponent>().attack.roleValue = attr.attackValue;
             MoveComponent bullet_move= bullet.GetComponent<MoveComponent>();
             bullet_move.forward = move.forward;
             // The spawn point is random, from 0 up to the skill Range around the target point, so
@@ -42,15 +42,15 @@ namespace Bs
             bullets.addBullet(bullet);
             bullets.commit();
 
-            ((KeepPosAction)bullet.GetAction<KeepPosAction>()).isComplete = false;
-            ((KeepPosAction)bullet.GetAction<KeepPosAction>()).duration = bullet.lifeTime;
+            bullet.GetAction<KeepPosAction>().isComplete = false;
+            bullet.GetAction<KeepPosAction>().duration = bullet.lifeTime;
             bullet.AddAction(bullet.GetAction<KeepPosAction>());
-            GetBuffByEffect(source, (BaseEntity)bullet, skill,  effect);            
+            GetBuffByEffect(source, bullet, skill,  effect);            
             for (int i = 0; i < buffs.buffs.Count; i++)
             {
                 if (buffs.buffs[i].config.Occasion == ExecuteTime.ATTACK_BEFORE)
                 {
-                    SkillExecutor.ExecuteBuff(source, (BaseEntity)bullet, buffs.buffs[i]);
+                    SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
             // Bit 0x2 of ProjectileType turns on a warning area. It is checked after buffs are

@@ -16,7 +16,7 @@ namespace Bs
             BulletEntity bullet = new BulletEntity(source, skill, effect);
             bullet.lifeTime = bullet.config.Time;
             bullet.commit();
-            ((AttributeComponent)bullet.GetComponent<AttributeComponent>()).attack.roleValue = attr.attackValue;
+            bullet.GetComponent<AttributeComponent>().attack.roleValue = attr.attackValue;
             MoveComponent bullet_move= bullet.GetComponent<MoveComponent>();
             bullet_move.forward = move.forward;
             // The bullet spawns at the target point. It then either chases the first skill target
@@ -30,24 +30,24 @@ namespace Bs
             //记录目标  
             if (skill.skillTarget.Count > 0)
             {
-                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).perFrameAngle = bullet.config.RotateAngle;
-                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).target = skill.skillTarget[0];
-                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).isComplete = false;
-                ((TraceMoveAction)bullet.GetAction<TraceMoveAction>()).duration = bullet.lifeTime;
+                bullet.GetAction<TraceMoveAction>().perFrameAngle = bullet.config.RotateAngle;
+                bullet.GetAction<TraceMoveAction>().target = skill.skillTarget[0];
+                bullet.GetAction<TraceMoveAction>().isComplete = false;
+                bullet.GetAction<TraceMoveAction>().duration = bullet.lifeTime;
                 bullet.AddAction(bullet.GetAction<TraceMoveAction>());
             }
             else
             {
-                ((KeepPosAction)bullet.GetAction<KeepPosAction>()).isComplete = false;
-                ((KeepPosAction)bullet.GetAction<KeepPosAction>()).duration = bullet.lifeTime;
+                bullet.GetAction<KeepPosAction>().isComplete = false;
+                bullet.GetAction<KeepPosAction>().duration = bullet.lifeTime;
                 bullet.AddAction(bullet.GetAction<KeepPosAction>());
             }
-            GetBuffByEffect(source, (BaseEntity)bullet, skill,  effect);
+            GetBuffByEffect(source, bullet, skill,  effect);
             for (int i = 0; i < buffs.buffs.Count; i++)
             {
                 if (buffs.buffs[i].config.Occasion == ExecuteTime.ATTACK_BEFORE)
                 {
-                    SkillExecutor.ExecuteBuff(source, (BaseEntity)bullet, buffs.buffs[i]);
+                    SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
          

@@ -51,12 +51,12 @@ namespace Bs
             curve.InitUpSpeed = new Vector3(0, 4.9f * curve.duration, 0);
             bullet.AddAction(curve);
             
-            GetBuffByEffect(source, (BaseEntity)bullet, skill, effect);
+            GetBuffByEffect(source, bullet, skill, effect);
             for (int i = 0; i < buffs.buffs.Count; i++)
             {
                 if (buffs.buffs[i].config.Occasion == ExecuteTime.ATTACK_BEFORE)
                 {
-                    SkillExecutor.ExecuteBuff(source, (BaseEntity)bullet, buffs.buffs[i]);
+                    SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
 

@@ -6,7 +6,7 @@ namespace Bs
         {            
             // Attack bonus is a percentage of the base (role plus equipment) attack. Skill and
             // buff bonuses go to separate slots so buff removal cannot undo a skill bonus.
-            if (!ValidTarget(source, (BaseEntity)target, effect))
+            if (!ValidTarget(source, target, effect))
                 return;
             AttributeComponent data = target.GetComponent<AttributeComponent>();
             float temp = GetFinalValue(data.attack.roleValue + data.attack.equipValue, effect, skill.level);
@@ -16,7 +16,7 @@ namespace Bs
         
         public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {
-            if (!ValidTarget(source, (BaseEntity)target, effect))
+            if (!ValidTarget(source, target, effect))
                 return;
             AttributeComponent data = target.GetComponent<AttributeComponent>();
             float temp = GetFinalValue(data.attack.roleValue + data.attack.equipValue, effect, skill.level);

@@ -4,7 +4,7 @@ namespace Bs
     {
         public override void ExecuteSkill(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {            
-            if (!ValidTarget(source, (BaseEntity)target, effect))
+            if (!ValidTarget(source, target, effect))
                 return;
 
             AttributeComponent data = target.GetComponent<AttributeComponent>();
@@ -17,7 +17,7 @@ namespace Bs
         
         public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {
-            if (!ValidTarget(source, (BaseEntity)target, effect))
+            if (!ValidTarget(source, target, effect))
                 return;
 
             AttributeComponent data = target.GetComponent<AttributeComponent>();

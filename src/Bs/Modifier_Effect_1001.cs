@@ -5,11 +5,11 @@ namespace Bs
 
         public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {
-            if (!ValidTarget(source, (BaseEntity)target, effect))
+            if (!ValidTarget(source, target, effect))
                 return;
 
             // Applies the effect's buffs straight to the target. No skill-time entry exists here.
-            GetBuffByEffect(source, (BaseEntity)target, skill, effect);
+            GetBuffByEffect(source, target, skill, effect);
         }
     }
 }

@@ -7,26 +7,26 @@ namespace Bs
     {
         public override void ExecuteSkill(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {            
-            if (!ValidTarget(source, (BaseEntity)target, effect))
+            if (!ValidTarget(source, target, effect))
                 return;
 
-            GetBuffByEffect(source, (BaseEntity)target, skill,  effect);
+            GetBuffByEffect(source, target, skill,  effect);
         }
         
         public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {
-            if (!ValidTarget(source, (BaseEntity)target, effect))
+            if (!ValidTarget(source, target, effect))
                 return;
 
             if (source is BulletEntity)
             {
                 BulletEntity bullet = source as BulletEntity;
                 BaseEntity owner = bullet.source;
-                GetBuffByEffect(owner, (BaseEntity)target, skill, effect);                
+                GetBuffByEffect(owner, target, skill, effect);                
             }
             else
             {
-                GetBuffByEffect(source, (BaseEntity)target, skill, effect);
+                GetBuffByEffect(source, target, skill, effect);
             }        
         }     
 

@@ -7,7 +7,7 @@ namespace Bs
             if (!ValidTarget(source, target, effect))
                 return;
 
-            ExecuteToTarget(source, (BaseEntity)target, skill, effect);
+            ExecuteToTarget(source, target, skill, effect);
         }
         
         public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
@@ -15,14 +15,14 @@ namespace Bs
             if (!ValidTarget(source, target, effect))
                 return;
 
-            ExecuteToTarget(source, (BaseEntity)target, skill, effect);
+            ExecuteToTarget(source, target, skill, effect);
         }
         
         private void ExecuteToTarget(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {
             if (target is BattleEntity)
             {
-                RoleStatusComponent roleStatus = target.GetComponent<RoleStatusComponent>() as RoleStatusComponent;
+                RoleStatusComponent roleStatus = target.GetComponent<RoleStatusComponent>();
                 //有打断抵抗向值,则跳过清除出手
                 if (roleStatus.isCanInterrupt())
                 {                    

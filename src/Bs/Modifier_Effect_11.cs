@@ -4,7 +4,7 @@ namespace Bs
     {
         public override void ExecuteSkill(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {            
-            if (!ValidTarget(source, (BaseEntity)target, effect))
+            if (!ValidTarget(source, target, effect))
                 return;
             AttributeComponent data = target.GetComponent<AttributeComponent>();
             // Healing bonus is scaled from role plus equipment cure. Skill and buff bonuses are
@@ -16,7 +16,7 @@ namespace Bs
         
         public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
         {
-            if (!ValidTarget(source, (BaseEntity)target, effect))
+            if (!ValidTarget(source, target, effect))
                 return;
             AttributeComponent data = target.GetComponent<AttributeComponent>();
             float temp = GetFinalValue(data.cure.roleValue + data.cure.equipValue, effect, skill.level);
