@@ -53,7 +53,7 @@ public class BattleEntity : TransformEntity, UpdateAble
 	{
 		// Returns the first order of the type; the list is built once in the constructor with one
 		// of each.
-		return (T)(UpdateAble)orders.Find(a => a is T);
+		return (T)orders.Find(a => a is T);
 	}
 
 	public SkillOrder GetCurrentOrder()

@@ -24,7 +24,7 @@ public class BossItemMediator: RoleItemMediator
 		var modelComponent = _roleEntity.GetComponent<HeroModelComponent>();
 		// Bosses drive the animator by weapon type alone and skip the base body, head and weapon
 		// swap, so the base dictionaries need not hold entries for the boss config.
-		hero.SetInteger("WeaponType",(int)modelComponent.weaponConfig.WeaponType);
+		hero.SetInteger("WeaponType",modelComponent.weaponConfig.WeaponType);
 		hero.SetTrigger(MotionState.Stand.ToString());
 	}
 }

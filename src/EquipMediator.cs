@@ -359,8 +359,7 @@ public class EquipMediator : BaseMediator
         {
             biggerItemInfo = null;
             EquipInfo equipInfo = currentRole.equipInfos[j];
-            EquipType type = EquipType.Weapon;
-            type = EquipInfo.GetTypeByPos(equipInfo.pos);
+            EquipType type = EquipInfo.GetTypeByPos(equipInfo.pos);
             List<ItemInfo> itemList = app.appData.itemData.GetEquipByTypeAndCareer(type, currentRole.config.Career);
             // Descending fight, so itemList[0] is the strongest candidate; e.g. 50, 80, 20 sort as
             // 80, 50, 20.

@@ -402,9 +402,7 @@ public class LevelRewardItemMediator : BaseMediator
                 {
                     rewardType = 1;
                     //获取箱子物品奖励
-                    int ItemId = info.ItemId;
-                    int Num = rewardData.config.LevelRewardNums[i];
-                    getRewardInfo(Num, ItemId, rewardList);
+                    getRewardInfo(rewardData.config.LevelRewardNums[i], info.ItemId, rewardList);
                 }
                 else
                 {
@@ -432,9 +430,7 @@ public class LevelRewardItemMediator : BaseMediator
                 {
                     rewardType = 1;
                     //获取箱子奖励
-                    int ItemId = info.ItemId;
-                    int Num = rewardData.config.VedioRewardNums[i];
-                    getRewardInfo(Num, ItemId, rewardList);
+                    getRewardInfo(rewardData.config.VedioRewardNums[i], info.ItemId, rewardList);
                 }
                 else
                 {
@@ -516,7 +512,7 @@ public class LevelRewardItemMediator : BaseMediator
                                         //宝箱奖励为空
                                         if (boxconfig.ItemId != 0)
                                         {
-                                            RewardInfo info = new RewardInfo(); ;
+                                            RewardInfo info = new RewardInfo();
                                             info.ItemId = boxconfig.ItemId;
                                             info.Count = boxconfig.ItemNum;
                                             info.Level = boxconfig.Level;
@@ -558,7 +554,7 @@ public class LevelRewardItemMediator : BaseMediator
                         rd.getType = rewardtype;
                         rd.rewardList = rewardList;
                         stage.AddSystem(new RewardSystem(rd));
-                    });;
+                    });
                 }
             }
         });

@@ -74,7 +74,7 @@ public class RoleAndEquipMediator : BaseMediator, IDragHandler
             app.appData.guideData.commit();
         }
         // Reset browsing back to the hero in use, so the next opening starts there.
-        app.appData.userInfo.selectRoleId = app.appData.userInfo.roldId; ;
+        app.appData.userInfo.selectRoleId = app.appData.userInfo.roldId;
         app.appData.userInfo.commit();
         Destroy(gameObject);
         return base.DoStop();
@@ -109,7 +109,6 @@ public class RoleAndEquipMediator : BaseMediator, IDragHandler
         if (arg0)
         {
             app.cpsSystem.EventRequest("15001", "1");
-            RoleInfo role = app.appData.roleData.roles.Find((RoleInfo r) => { return r.roleId == app.appData.userInfo.roldId; });
             app.appData.userInfo.selectRoleId = app.appData.userInfo.roldId;
             app.appData.userInfo.commit();
         }

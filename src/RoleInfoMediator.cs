@@ -195,7 +195,7 @@ public class RoleInfoMediator : BaseMediator
             }
             else
             {
-                item = Instantiate(roleItemView).GetComponent<RoleInfoItemMediator>(); ;
+                item = Instantiate(roleItemView).GetComponent<RoleInfoItemMediator>();
                 roleItems.Add(item);
                 system.AddMediator(item);
             }

@@ -168,7 +168,6 @@ public class RoleItemMediator : BaseMediator
 
     void FindRayEntity()
     {
-        var forward = moveComponent.pos + moveComponent.forward * 10;
         for (int i = 0; i < angles.Length; i++)
         {
             RaycastHit rayHit;
@@ -213,7 +212,7 @@ public class RoleItemMediator : BaseMediator
 
        currentWeapon.SetActive(true);
 
-       hero.SetInteger("MotionType",(int)modelComponent.weaponConfig.MotionType);
+       hero.SetInteger("MotionType",modelComponent.weaponConfig.MotionType);
        hero.SetTrigger(MotionState.Stand.ToString());
 
        bulletPos = currentWeapon.transform.Find("bulletPos");

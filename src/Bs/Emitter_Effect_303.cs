@@ -9,8 +9,6 @@ namespace Bs
         {
             AttributeComponent attr = source.GetComponent<AttributeComponent>();
             BulletComponent bullets = source.GetComponent<BulletComponent>();
-            IndicateComponent indicate = source.GetComponent<IndicateComponent>();
-            MoveComponent move = source.GetComponent<MoveComponent>();
             BuffComponent buffs = source.GetComponent<BuffComponent>();
             HeroModelComponent pos = source.GetComponent<HeroModelComponent>();
 

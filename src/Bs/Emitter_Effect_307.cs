@@ -8,10 +8,8 @@ namespace Bs
         {
             AttributeComponent attr = source.GetComponent<AttributeComponent>();
             BulletComponent bullets = source.GetComponent<BulletComponent>();
-            IndicateComponent indicate = source.GetComponent<IndicateComponent>();
             MoveComponent move = source.GetComponent<MoveComponent>();
             BuffComponent buffs = source.GetComponent<BuffComponent>();
-            HeroModelComponent pos = source.GetComponent<HeroModelComponent>();
 
             BulletEntity bullet = new BulletEntity(source, skill, effect);
             bullet.lifeTime = bullet.config.Time;

@@ -8,7 +8,6 @@ namespace Bs
         {
             AttributeComponent attr = source.GetComponent<AttributeComponent>();
             BulletComponent bullets = source.GetComponent<BulletComponent>();
-            MoveComponent move = source.GetComponent<MoveComponent>();
             BuffComponent buffs = source.GetComponent<BuffComponent>();
             HeroModelComponent pos = source.GetComponent<HeroModelComponent>();
             BulletEntity bullet = new BulletEntity(source, skill, effect);
