@@ -22,7 +22,7 @@ public class CoinEffectMediator : BaseMediator
     
     public override IPromise DoInit()
     {
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < COUNT; i++)
         {
             CreateItem();
         }

@@ -17,7 +17,7 @@ public class DiamondEffectMediator : BaseMediator
     private int COUNT = 10;
     public override IPromise DoInit()
     {
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < COUNT; i++)
         {
             CreateItem();
         }

@@ -102,9 +102,9 @@ public class IAPProductCmd : MsgCmd
                 break;
             case "product_2":
                 app.appData.roleData.roles.ForEach(r => {
-                    if (r.status < 2)
+                    if (r.status < (int)ROLE_STATU.UNLOCK)
                     {
-                        r.status = 2;
+                        r.status = (int)ROLE_STATU.UNLOCK;
                         r.commit();
                     }
                 });

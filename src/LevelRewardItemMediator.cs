@@ -364,10 +364,10 @@ public class LevelRewardItemMediator : BaseMediator
         switch (type)
         {
             //getItemReward
-            case 1:
-            case 2:
-            case 3:
-            case 6:
+            case (int)ItemType.Coin:
+            case (int)ItemType.Diamond:
+            case (int)ItemType.Chest:
+            case (int)ItemType.Prop:
             {
                 GetitemReward(index);
                 break;

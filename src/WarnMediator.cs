@@ -22,11 +22,11 @@ public class WarnMediator: BaseMediator
         battleData.warnComponent.regist("remove-cast",OnRemoveWarn);
 
         GameObject go = null;
-        // Pools are filled only for projectiles of type 2 whose Res is not the literal string
+        // Pools are filled only for bullet projectiles whose Res is not the literal string
         // "null".
         foreach (var item in app.configData.projectileConfigs.Values)
         {
-            if(item.ProjectileType == 2 && item.Res != "null")
+            if(item.ProjectileType == (int)ProjectileType.BULLET && item.Res != "null")
             {
                 go = app.assetSystem.LoadGameObject(item.Res);
                 WarnPool.Init(item.Res,go,WarnRoot,1);
