@@ -9,8 +9,8 @@ using System;
 public class BattleEntity : TransformEntity, UpdateAble
 {
 	public const string PLAYER_BULLET_FX = "player-fx";	//玩家特效
-	public const string PLYA_FOLLOW_FX = "play-follow-fx"; //跟随玩家特效
-	public const string PLYA_SKILL_FOLLOW_FX = "play-skill-follow-fx"; //跟随技能特效
+	public const string PLAY_FOLLOW_FX = "play-follow-fx"; //跟随玩家特效
+	public const string PLAY_SKILL_FOLLOW_FX = "play-skill-follow-fx"; //跟随技能特效
 
 	public const string LINK_TWO_POS_FX = "link-two-pos-fx"; //两点连线特效
 
@@ -263,12 +263,12 @@ public class BattleEntity : TransformEntity, UpdateAble
 
 	public void PlayerFollowFx(string fx, float duration)
 	{
-		changeProperty(PLYA_FOLLOW_FX, fx, GetComponent<MoveComponent>(), duration);
+		changeProperty(PLAY_FOLLOW_FX, fx, GetComponent<MoveComponent>(), duration);
 	}
 
 	public void PlayerSkillFollowFx(string fx, float duration, SkillInfo skill)
 	{
-		changeProperty(PLYA_SKILL_FOLLOW_FX, fx, GetComponent<MoveComponent>(), duration, skill, GetComponent<RoleStatusComponent>());
+		changeProperty(PLAY_SKILL_FOLLOW_FX, fx, GetComponent<MoveComponent>(), duration, skill, GetComponent<RoleStatusComponent>());
 	}
 
 	public void LinkTwoPosFx(string fx, UnityEngine.Vector3 startPos, UnityEngine.Vector3 targetPos, float duration)

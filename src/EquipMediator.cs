@@ -24,12 +24,12 @@ public class EquipMediator : BaseMediator
     /// Pool of attribute rows built once in InitAttribute; rows are reused and only shown or
     /// hidden, never re-created.
     /// </summary>
-    List<EquipAttrItemMeditor> attributes = new List<EquipAttrItemMeditor>();
+    List<EquipAttrItemMediator> attributes = new List<EquipAttrItemMediator>();
     /// <summary>
     /// Rows from the pool filled by the last showAllAttributeContent call, in display order;
     /// RefreshShowAttribute works only on these.
     /// </summary>
-    List<EquipAttrItemMeditor> usedAttributes = new List<EquipAttrItemMeditor>();
+    List<EquipAttrItemMediator> usedAttributes = new List<EquipAttrItemMediator>();
 
     public Text allZhandouli;
 
@@ -117,7 +117,7 @@ public class EquipMediator : BaseMediator
         for (int i = 0; i < 16; i++)
         {
             GameObject attributeObj = Instantiate(attributePrefab, attributeContent.transform);
-            EquipAttrItemMeditor mediator = attributeObj.GetComponent<EquipAttrItemMeditor>();
+            EquipAttrItemMediator mediator = attributeObj.GetComponent<EquipAttrItemMediator>();
             attributeObj.SetActive(false);
             attributes.Add(mediator);
         }
@@ -256,7 +256,7 @@ public class EquipMediator : BaseMediator
             {
                 continue;
             }
-            EquipAttrItemMeditor mediator = attributes[usedCount];
+            EquipAttrItemMediator mediator = attributes[usedCount];
             if (att.icon == 7)
             {
                 mediator.SetAttribute(att.type, att.name, attCom.moveSpeedValue);

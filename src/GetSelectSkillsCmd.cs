@@ -17,9 +17,9 @@ public class GetSelectSkillsCmd : MsgCmd
 		RSG.Promise<object> promise = new RSG.Promise<object>();
 
 		BattleEntity battleEntity = args[0] as BattleEntity;
-		SkillComponent skillComponet = battleEntity.GetComponent<SkillComponent>();
+		SkillComponent skillComponent = battleEntity.GetComponent<SkillComponent>();
 
-		List<SkillConfig> skillWeight = GetSkillWeight(skillComponet);
+		List<SkillConfig> skillWeight = GetSkillWeight(skillComponent);
 
 		// Every weighted skill is at max level, so nothing is offered.
 		if(skillWeight.Count <= 0)
@@ -32,13 +32,13 @@ public class GetSelectSkillsCmd : MsgCmd
 
 		if(selectSkills.Count > 0)
 		{
-			List<SkillInfo> skillInfos = InitSkills(skillComponet, selectSkills);
+			List<SkillInfo> skillInfos = InitSkills(skillComponent, selectSkills);
 
 			// No AI config means a player entity that chooses through the UI.
 			if(battleEntity.aIConfig == null)
 			{
-				skillComponet.setSelectSkills(skillInfos);
-				skillComponet.commit();
+				skillComponent.setSelectSkills(skillInfos);
+				skillComponent.commit();
 			}
 			else
 			{

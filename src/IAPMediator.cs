@@ -38,7 +38,7 @@ public class IAPMediator : BaseMediator
         app.touchSystem.Regist(Btn5, Btn5Click);
         app.touchSystem.Regist(BtnClose, BtnCloseClick);
         app.touchSystem.Regist(BtnLeave, BtnCloseClick);
-        input.onValueChanged.AddListener(OnInputFieldValueChang);
+        input.onValueChanged.AddListener(OnInputFieldValueChange);
 
         for (int i = 0; i < products.Count; i++)
         {
@@ -60,7 +60,7 @@ public class IAPMediator : BaseMediator
         return base.DoStop();
     }
 
-    private void OnInputFieldValueChang(string inputInfo)
+    private void OnInputFieldValueChange(string inputInfo)
     {
         if (inputInfo == "0")
         {

@@ -163,7 +163,7 @@ public class LevelRewardItemMediator : BaseMediator
         line.SetActive(data.ID <= app.appData.userInfo.level);
         // The one-key button appears only on the row for the player's current level, and only
         // while some reachable level still has its free reward unclaimed.
-        getBtnNode.SetActive(data.ID == app.appData.userInfo.level && CheckReawardSate());
+        getBtnNode.SetActive(data.ID == app.appData.userInfo.level && CheckRewardState());
         if (data.ID <= app.appData.userInfo.level)
         {
             cricleImage.sprite = app.assetSystem.LoadLevelRewardAsset("di_level");
@@ -369,7 +369,7 @@ public class LevelRewardItemMediator : BaseMediator
             case (int)ItemType.Chest:
             case (int)ItemType.Prop:
             {
-                GetitemReward(index);
+                GetItemReward(index);
                 break;
             }
 
@@ -377,7 +377,7 @@ public class LevelRewardItemMediator : BaseMediator
     }
     
     //获得道具奖励
-    private void GetitemReward(int index)
+    private void GetItemReward(int index)
     {
         List<RewardInfo>     rewardList = new List<RewardInfo>();
         int level = app.appData.userInfo.level;
@@ -561,7 +561,7 @@ public class LevelRewardItemMediator : BaseMediator
     }
     
     //设置领取按钮为否
-    private bool CheckReawardSate()
+    private bool CheckRewardState()
     {
         int listCount = app.appData.levelRewardData.list.Count;
         int level = app.appData.userInfo.level;

@@ -112,7 +112,7 @@ public class LobbyMediator : BaseMediator, IDragHandler, UpdateAble
 
         app.touchSystem.Regist(weaponSkin, OnSkinClick);
 
-        app.appData.userInfo.regist(UserInfo.COIND_CHANGE, OnCoinChange);
+        app.appData.userInfo.regist(UserInfo.COIN_CHANGE, OnCoinChange);
         app.appData.userInfo.regist("diamond-change", OnDiamondChange);
         app.appData.userInfo.regist(UserInfo.LEVEL_CHANGE, OnExpChange);
         app.appData.userInfo.regist(UserInfo.EXP_CHANGE, OnExpChange);
@@ -126,7 +126,7 @@ public class LobbyMediator : BaseMediator, IDragHandler, UpdateAble
         app.appData.signInfo.regist(SignInfo.DAY_CHANGE, OnSignRewardChange);
         app.appData.userInfo.regist(UserInfo.DIAL_FREE_COUNT, OnDialRewardChange);
 
-        app.appData.userInfo.regist(UserInfo.NEWBIT_EQUIP_TIME, onNewbieEquipChange);
+        app.appData.userInfo.regist(UserInfo.NEWBIE_EQUIP_TIME, onNewbieEquipChange);
 
         //更多游戏开关
         moreGame.gameObject.SetActive(app.platformSystem.platformInfo.IsShowMoreGameBtn);
@@ -267,14 +267,14 @@ public class LobbyMediator : BaseMediator, IDragHandler, UpdateAble
         app.updateSystem.unregist(this);
         app.appData.userInfo.unregist(UserInfo.LEVEL_CHANGE, OnExpChange);
         app.appData.userInfo.unregist(UserInfo.EXP_CHANGE, OnExpChange);
-        app.appData.userInfo.unregist(UserInfo.COIND_CHANGE, OnCoinChange);
+        app.appData.userInfo.unregist(UserInfo.COIN_CHANGE, OnCoinChange);
         app.appData.userInfo.unregist("diamond-change", OnDiamondChange);
         app.appData.userInfo.unregist(UserInfo.RANK_CHANGE, OnDanChange);
         app.appData.userInfo.unregist(UserInfo.SELECT_ROLE_CHANGE, OnSelectRoleChange);
         app.appData.taskData.unregist(TaskData.TASK_LIST_CHANGE, OnTaskChange);
         app.appData.signInfo.unregist(SignInfo.DAY_CHANGE, OnSignRewardChange);
         app.appData.userInfo.unregist(UserInfo.DIAL_FREE_COUNT, OnDialRewardChange);
-        app.appData.userInfo.unregist(UserInfo.NEWBIT_EQUIP_TIME, onNewbieEquipChange);
+        app.appData.userInfo.unregist(UserInfo.NEWBIE_EQUIP_TIME, onNewbieEquipChange);
 
         app.appData.itemData.unregist("item-change", OnItemChange);
 
@@ -542,7 +542,7 @@ public class LobbyMediator : BaseMediator, IDragHandler, UpdateAble
     public void startGameClick()
     {
         // The battle flag is set before entering battle.
-        app.appData.mergeData.isInBattleSence = true;
+        app.appData.mergeData.isInBattleScene = true;
         if (app.appData.guideData.isInStep(10))
         {
             app.appData.guideData.closeIndex = 10;
@@ -562,7 +562,7 @@ public class LobbyMediator : BaseMediator, IDragHandler, UpdateAble
         {
             // 免费挑战一次
             app.localStorageSystem.SetDate("boss_ticket_time", DateTime.Now);
-            app.appData.mergeData.isInBattleSence = true;
+            app.appData.mergeData.isInBattleScene = true;
             app.cpsSystem.ExtraRequest("51001", "1");
             BattleFlowUtils.TrialAndBattle(app, BattleType.Boss, BattleModelType.Primary);
             return;
@@ -575,7 +575,7 @@ public class LobbyMediator : BaseMediator, IDragHandler, UpdateAble
             ticketItem.count -= 1;
             ticketItem.commit();
             new SaveItemInfoCmd(app).Send();
-            app.appData.mergeData.isInBattleSence = true;
+            app.appData.mergeData.isInBattleScene = true;
             app.cpsSystem.ExtraRequest("51001", "1");
             BattleFlowUtils.TrialAndBattle(app, BattleType.Boss, BattleModelType.Primary);
         }
@@ -667,7 +667,7 @@ public class LobbyMediator : BaseMediator, IDragHandler, UpdateAble
     private void OnSkinClick()
     {
         app.cpsSystem.EventRequest("70001", "1");
-        var data = new WeapinSkinSystemData();
+        var data = new WeaponSkinSystemData();
         var roleInfo = app.appData.roleData.roles.Find(r => r.roleId == app.appData.userInfo.roldId);
         // The default weapon type comes from equipment slot 0 of the selected role.
         data.defaultWeaponType = roleInfo.equipInfos[0].itemInfo.config.WeaponType;

@@ -284,7 +284,7 @@ public class RoleInfoMediator : BaseMediator
                 continue;
             }
             GameObject attriObj = GameObject.Instantiate(attributePrefab, roleAttributeContent.transform);
-            AttributeItemMeditor mediator = attriObj.GetComponent<AttributeItemMeditor>();
+            AttributeItemMediator mediator = attriObj.GetComponent<AttributeItemMediator>();
             mediator.SetAttribute(att.type, att.name, att.value);
         }
     }

@@ -239,7 +239,7 @@ public class RoleItemMediator : BaseMediator
 
     private void OnDirectionChange(params object[] args)
     {
-        if( moveComponent.IsChangDirection)
+        if( moveComponent.IsChangeDirection)
         {
             transform.forward = moveComponent.forward;
             arrow.forward = moveComponent.forward;
@@ -293,7 +293,7 @@ public class RoleItemMediator : BaseMediator
     [ContextMenu("rota")]
     void rota()
     {
-        HeroModelRotationAction action = new HeroModelRotationAction(_roleEntity,1440,ModolRotaType.y);
+        HeroModelRotationAction action = new HeroModelRotationAction(_roleEntity,1440,ModelRotationType.y);
         action.duration = 10;
         _roleEntity.AddAction(action);
     }

@@ -19,7 +19,7 @@ public class RoleModelMediator: BaseMediator
 
     void Start()
     {
-        // animator is set in Start, so Run and Trigget must not be called before the object's
+        // animator is set in Start, so Run and Trigger must not be called before the object's
         // first frame.
         animator = GetComponent<Animator>();
     }
@@ -45,9 +45,9 @@ public class RoleModelMediator: BaseMediator
     {
         animator.SetInteger("Type",1);
     }
-    public void Trigget(string triget)
+    public void Trigger(string trigger)
     {
-        animator.SetTrigger(triget);
+        animator.SetTrigger(trigger);
     }
 
     [ContextMenu("Attack1")]

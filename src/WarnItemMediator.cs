@@ -13,7 +13,7 @@ public class WarnItemMediator: BaseMediator
     private BattleData battleData;
 
     private MoveComponent moveComponent;
-    private ScaleCompent scaleCompent;
+    private ScaleComponent scaleComponent;
 
     //操作实体
     private WarnEntity _warnEntity;
@@ -36,7 +36,7 @@ public class WarnItemMediator: BaseMediator
         // so it can return to the pool.
         moveComponent.unregist("pos-change",OnPosChange);
         moveComponent.unregist("direction-change",OnDirectionChange);
-        scaleCompent.unregist("scale-change",ScaleChange);
+        scaleComponent.unregist("scale-change",ScaleChange);
         _warnEntity.skill.unregist("skill-interrupt", OnSkillInterrupt);
         gameObject.SetActive(false);
         return base.DoStop();
@@ -58,7 +58,7 @@ public class WarnItemMediator: BaseMediator
             {
                 moveComponent.unregist("pos-change",OnPosChange);
                 moveComponent.unregist("direction-change",OnDirectionChange);
-                scaleCompent.unregist("scale-change",ScaleChange);
+                scaleComponent.unregist("scale-change",ScaleChange);
                 _warnEntity.skill.unregist("skill-interrupt", OnSkillInterrupt);
             }
 
@@ -66,8 +66,8 @@ public class WarnItemMediator: BaseMediator
             moveComponent = _warnEntity.GetComponent<MoveComponent>();
             moveComponent.regist("pos-change",OnPosChange);
             moveComponent.regist("direction-change",OnDirectionChange);
-            scaleCompent = _warnEntity.GetComponent<ScaleCompent>();
-            scaleCompent.regist("scale-change",ScaleChange);
+            scaleComponent = _warnEntity.GetComponent<ScaleComponent>();
+            scaleComponent.regist("scale-change",ScaleChange);
             _warnEntity.skill.regist("skill-interrupt", OnSkillInterrupt);
             gameObject.SetActive(true);
 
@@ -75,7 +75,7 @@ public class WarnItemMediator: BaseMediator
             // first frame is drawn.
             OnPosChange(null);
             OnDirectionChange(null);
-            ScaleChange(scaleCompent.scale);
+            ScaleChange(scaleComponent.scale);
 
 
 

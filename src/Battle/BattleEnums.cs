@@ -105,7 +105,7 @@ public enum MotionState
     Die
 }
 
-public enum ModolRotaType
+public enum ModelRotationType
 {
     y
 }

@@ -1,4 +1,4 @@
 public class MergeData : IData
 {
-    public bool isInBattleSence;
+    public bool isInBattleScene;
 }

@@ -3,13 +3,13 @@ using Newtonsoft.Json;
 
 public class UserInfo : IData
 {
-    public const string COIND_CHANGE = "coin-change";
+    public const string COIN_CHANGE = "coin-change";
     public const string LEVEL_CHANGE = "level-change";
     public const string EXP_CHANGE = "exp-change";
     public const string RANK_CHANGE = "dan-change";
     public const string SELECT_ROLE_CHANGE = "select-role-change";
     public const string DIAL_FREE_COUNT = "dial-free-count";
-    public const string NEWBIT_EQUIP_TIME = "newbie-equip-time";
+    public const string NEWBIE_EQUIP_TIME = "newbie-equip-time";
     const int NEWBIE_EQUIP_SETS = 4;
 
     BigInteger _coin;
@@ -36,7 +36,7 @@ public class UserInfo : IData
             if (_coin != value)
             {
                 _coin = value;
-                changeProperty(COIND_CHANGE);
+                changeProperty(COIN_CHANGE);
             }
         }
     }
@@ -151,7 +151,7 @@ public class UserInfo : IData
             if (_newbieEquipTime != value)
             {
                 _newbieEquipTime = value;
-                changeProperty(NEWBIT_EQUIP_TIME);
+                changeProperty(NEWBIE_EQUIP_TIME);
             }
         }
     }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Attribute row of the gear tab; type -1 is a blank padding row. Never added to a system.
 /// </summary>
-public class EquipAttrItemMeditor : MonoBehaviour
+public class EquipAttrItemMediator : MonoBehaviour
 {
     [SerializeField] private Text attrName;
     [SerializeField] private Text attrValue;
@@ -19,7 +19,7 @@ public class EquipAttrItemMeditor : MonoBehaviour
 /// <summary>
 /// Base-attribute row of the hero tab. Never added to a system.
 /// </summary>
-public class AttributeItemMeditor : MonoBehaviour
+public class AttributeItemMediator : MonoBehaviour
 {
     [SerializeField] private Text attrName;
     [SerializeField] private Text attrValue;

@@ -14,7 +14,7 @@ public class CurrencyViewMediator : BaseMediator
 
     public override IPromise DoInit()
     {
-        app.appData.userInfo.regist(UserInfo.COIND_CHANGE, OnCoinChange);
+        app.appData.userInfo.regist(UserInfo.COIN_CHANGE, OnCoinChange);
         app.appData.userInfo.regist("diamond-change", OnDiamondChange);
         system.AddMediator(coinEffect);
         system.AddMediator(diamondEffect);
@@ -30,7 +30,7 @@ public class CurrencyViewMediator : BaseMediator
 
     public override IPromise DoStop()
     {
-        app.appData.userInfo.unregist(UserInfo.COIND_CHANGE, OnCoinChange);
+        app.appData.userInfo.unregist(UserInfo.COIN_CHANGE, OnCoinChange);
         app.appData.userInfo.unregist("diamond-change", OnDiamondChange);
         return base.DoStop();
     }

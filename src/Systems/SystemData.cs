@@ -11,7 +11,7 @@ public class RoleAndEquipData : IData
     }
 }
 
-public class WeapinSkinSystemData : IData
+public class WeaponSkinSystemData : IData
 {
     public int defaultWeaponType;
 }

@@ -189,7 +189,7 @@ public class BattleTests
         var shown = Markers();
         Assert.Equal(2, shown.Count);
         Assert.All(shown, m => Assert.Equal(m.warnEntity.moveComponent.pos, m.transform.position));
-        shown.ForEach(m => { var sc = m.warnEntity.GetComponent<ScaleCompent>(); sc.scale = new Vector3(2, 2, 2); sc.commit(); });
+        shown.ForEach(m => { var sc = m.warnEntity.GetComponent<ScaleComponent>(); sc.scale = new Vector3(2, 2, 2); sc.commit(); });
         Assert.All(shown, m => Assert.Equal(new Vector3(2, 2, 2), m.transform.localScale));
         Assert.Equal(d.warnComponent.casts, shown.Select(m => m.warnEntity));
         Interrupt(p, s);
@@ -224,7 +224,7 @@ public class BattleTests
         Assert.Equal(id == "6", Markers().Any(m => m.warnEntity == b));
         bool exploded = false;
         b.regist(BulletEntity.EXPLODE, a => exploded = true);
-        Func<Vector3> state = () => b.moveComponent.pos + b.GetComponent<ScaleCompent>().scale;
+        Func<Vector3> state = () => b.moveComponent.pos + b.GetComponent<ScaleComponent>().scale;
         Vector3 first = state();
         float life = b.lifeTime * 30;
         bool changed = false;
@@ -516,7 +516,7 @@ public class BattleTests
         Assert.Equal(count, sc.skills.Count);
     }
 
-    /// GetBossRusultCmd rolls one box entry per Param of the boss rank's item (entries with item 0 give nothing);
+    /// GetBossResultCmd rolls one box entry per Param of the boss rank's item (entries with item 0 give nothing);
     /// the box type is the item's icon.
     [Theory]
     [InlineData(1)]
@@ -531,7 +531,7 @@ public class BattleTests
         for (int n = 0; n < 30; n++)
         {
             RewardData r = null;
-            new GetBossRusultCmd(app).Send(dmg).Then(o => r = (RewardData)o);
+            new GetBossResultCmd(app).Send(dmg).Then(o => r = (RewardData)o);
             Assert.Equal(int.Parse(item.Icon), r.boxType);
             var boxes = item.Param.Select(id => cfg.boxByBoxIdConfigs[id]).Where(b => b.All(x => x.ItemId != 0)).ToList();
             Assert.InRange(r.rewardList.Count, boxes.Count, item.Param.Count);

@@ -151,7 +151,7 @@ public class LobbyTests
         Assert.False(Active("BossTickImg"));
         Press("startBossGame");
         Assert.True(Utils.SameDay(DateTime.Now, app.localStorageSystem.GetDate("boss_ticket_time")));
-        Assert.True(app.appData.mergeData.isInBattleSence);
+        Assert.True(app.appData.mergeData.isInBattleScene);
         Assert.IsNotType<LobbyStage>(app.Stage);
 
         app = TestGame.Start(dir);
@@ -198,7 +198,7 @@ public class LobbyTests
             Assert.IsType(type, app.Stage.systems[before]);
         }
         var worn = app.appData.roleData.GetRoleInfoById(app.appData.userInfo.roldId).equipInfos[0].itemInfo;
-        Assert.Equal(worn.config.WeaponType, ((WeapinSkinSystemData)app.Stage.GetBean<WeaponSkinSystem>().systemData).defaultWeaponType);
+        Assert.Equal(worn.config.WeaponType, ((WeaponSkinSystemData)app.Stage.GetBean<WeaponSkinSystem>().systemData).defaultWeaponType);
         var roleAndEquip = app.Stage.systems.OfType<RoleAndEquipSystem>().Select(s => ((RoleAndEquipData)s.systemData).initIndex);
         Assert.Equal(new[] { 0, 1 }, roleAndEquip);
 

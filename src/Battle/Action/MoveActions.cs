@@ -143,7 +143,7 @@ public class StretchMoveAction : MoveAction
     {
         base.frameUpdate(delta);
 
-        ScaleCompent scale = cast.GetComponent<ScaleCompent>();
+        ScaleComponent scale = cast.GetComponent<ScaleComponent>();
         float length = System.Math.Min(cast.config.Speed * time, cast.config.MaxLength);
         scale.scale = new Vector3(1, 1, length);
         scale.commit();

@@ -97,7 +97,7 @@ public class HeroModelRotationAction : BaseAction
     private HeroModelComponent model;
     private float angle;
 
-    public HeroModelRotationAction(BattleEntity entity, float angle, ModolRotaType axis)
+    public HeroModelRotationAction(BattleEntity entity, float angle, ModelRotationType axis)
     {
         model = entity.GetComponent<HeroModelComponent>();
         this.angle = angle;

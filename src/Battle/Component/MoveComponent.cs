@@ -35,7 +35,7 @@ public class MoveComponent : IData
     /// <summary>
     /// A zero forward gives no facing, so views keep the old one.
     /// </summary>
-    public bool IsChangDirection
+    public bool IsChangeDirection
     {
         get { return Vector3.SqrMagnitude(_forward) > 0; }
     }

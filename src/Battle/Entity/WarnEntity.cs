@@ -13,7 +13,7 @@ public class WarnEntity : CastEntity
         actionPools.Add(new KeepPosAction(this));
         actionPools.Add(new CurveMoveAction(this));
 
-        AddComponent<ScaleCompent>(new ScaleCompent());
+        AddComponent<ScaleComponent>(new ScaleComponent());
 
         lifeTime = config.Time;
     }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Rolls one box entry per Param id of the item tied to the boss rank and returns them as a reward.
 /// </summary>
-public class GetBossRusultCmd : MsgCmd
+public class GetBossResultCmd : MsgCmd
 {
 	/// <summary>
 	/// Shared static list, cleared each send; the returned reward holds this same list, so a later
@@ -11,7 +11,7 @@ public class GetBossRusultCmd : MsgCmd
 	/// </summary>
 	static List<RewardInfo> boxDefines = new List<RewardInfo>();
 
-	public GetBossRusultCmd(GameApp _app) : base(_app)
+	public GetBossResultCmd(GameApp _app) : base(_app)
 	{
 
 	}
@@ -28,8 +28,8 @@ public class GetBossRusultCmd : MsgCmd
 		ItemConfig itemConfig = app.configData.itemConfig[itemId];
 
 		// Each Param entry is a box id, so the box count equals the Param count.
-		int shopCount = itemConfig.Param.Count;
-		for (int i = 0; i < shopCount; i++)
+		int boxCount = itemConfig.Param.Count;
+		for (int i = 0; i < boxCount; i++)
 		{
 			//根据宝箱表找到对应的配置id,从配置表里打开宝箱给玩家发放道具
 			BoxConfig boxConfig = Utils.GetItemByWeight(app.configData.boxByBoxIdConfigs[itemConfig.Param[i]].FindAll((box) => { return box.LevelRange.Count == 0 || box.LevelRange.IndexOf(app.appData.userInfo.level) >= 0; }));

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ScaleCompent : IData
+public class ScaleComponent : IData
 {
     public const string SCALE_CHANGE = "scale-change";
 
