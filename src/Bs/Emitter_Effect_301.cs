@@ -11,7 +11,7 @@ namespace Bs
             BulletComponent bullets = source.GetComponent<BulletComponent>();
             MoveComponent move = source.GetComponent<MoveComponent>();
             BuffComponent buffs = source.GetComponent<BuffComponent>();
-            HeroModelComponent pos = source.GetComponent<HeroModelComponent>();
+            HeroModelComponent model = source.GetComponent<HeroModelComponent>();
 
             BulletEntity bullet = new BulletEntity(source, skill, effect);
             // Lifetime is the time to cover the skill range at the bullet's base speed, e.g. Range
@@ -32,7 +32,7 @@ namespace Bs
             {
                 bullet_move.forward *= bullet.config.Speed;
             }
-            bullet_move.pos = pos.rightGunPos;
+            bullet_move.pos = model.rightGunPos;
             bullet_move.commit();
             bullets.addBullet(bullet);
             bullets.commit();

@@ -10,7 +10,7 @@ namespace Bs
             BulletComponent bullets = source.GetComponent<BulletComponent>();
             MoveComponent move = source.GetComponent<MoveComponent>();
             BuffComponent buffs = source.GetComponent<BuffComponent>();
-            HeroModelComponent pos = source.GetComponent<HeroModelComponent>();
+            HeroModelComponent model = source.GetComponent<HeroModelComponent>();
 
             BulletEntity bullet = new BulletEntity(source, skill, effect);
             // The bullet lives exactly as long as the cast and follows the caster for that time.
@@ -20,7 +20,7 @@ namespace Bs
             bullet.GetComponent<AttributeComponent>().attack.roleValue = GetFinalValue(attr.attackValue, effect, skill.level);
 
             MoveComponent bullet_move = bullet.GetComponent<MoveComponent>();
-            bullet_move.pos = pos.rightGunPos;
+            bullet_move.pos = model.rightGunPos;
             bullet_move.forward = move.forward;
             bullet_move.commit();
 

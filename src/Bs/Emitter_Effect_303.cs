@@ -10,7 +10,7 @@ namespace Bs
             AttributeComponent attr = source.GetComponent<AttributeComponent>();
             BulletComponent bullets = source.GetComponent<BulletComponent>();
             BuffComponent buffs = source.GetComponent<BuffComponent>();
-            HeroModelComponent pos = source.GetComponent<HeroModelComponent>();
+            HeroModelComponent model = source.GetComponent<HeroModelComponent>();
 
             BulletEntity bullet = new BulletEntity(source, skill, effect);
             // Lifetime is range divided by base speed, as for a straight shot. Homing and straight
@@ -30,7 +30,7 @@ namespace Bs
             {
                 bullet_move.forward *= bullet.config.Speed;
             }
-            bullet_move.pos = pos.rightGunPos;
+            bullet_move.pos = model.rightGunPos;
             bullet_move.commit();            
             bullets.addBullet(bullet);
             bullets.commit();

@@ -10,7 +10,7 @@ namespace Bs
             BulletComponent bullets = source.GetComponent<BulletComponent>();
             MoveComponent move = source.GetComponent<MoveComponent>();
             BuffComponent buffs = source.GetComponent<BuffComponent>();
-            HeroModelComponent pos = source.GetComponent<HeroModelComponent>();
+            HeroModelComponent model = source.GetComponent<HeroModelComponent>();
 
             BulletEntity bullet = new BulletEntity(source, skill, effect);
             // The stretching bullet uses the configured Time as its lifetime. It starts at the
@@ -20,7 +20,7 @@ namespace Bs
             bullet.GetComponent<AttributeComponent>().attack.roleValue = attr.attackValue;
             MoveComponent bullet_move= bullet.GetComponent<MoveComponent>();
             bullet_move.forward = move.forward;
-            bullet_move.pos = pos.rightGunPos;
+            bullet_move.pos = model.rightGunPos;
             bullet_move.commit();
             bullet.commit();
             bullets.addBullet(bullet);

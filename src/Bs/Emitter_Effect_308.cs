@@ -9,7 +9,7 @@ namespace Bs
             AttributeComponent attr = source.GetComponent<AttributeComponent>();
             BulletComponent bullets = source.GetComponent<BulletComponent>();
             BuffComponent buffs = source.GetComponent<BuffComponent>();
-            HeroModelComponent pos = source.GetComponent<HeroModelComponent>();
+            HeroModelComponent model = source.GetComponent<HeroModelComponent>();
             BulletEntity bullet = new BulletEntity(source, skill, effect);
             // Only ProjectileType 3 sets a lifetime here. For other types lifetime stays at
             // whatever BulletEntity set, and the curve duration below copies it.
@@ -22,7 +22,7 @@ namespace Bs
             Vector3 dir = getDirection(source, skill);            
             // Speed is not scaled by attack speed for this projectile, even on normal attacks.
             bullet_move.forward = dir * bullet.config.Speed;
-            bullet_move.pos = pos.rightGunPos;
+            bullet_move.pos = model.rightGunPos;
             bullet_move.commit();
             bullets.addBullet(bullet);
             bullets.commit();
