@@ -51,9 +51,9 @@ namespace Bs
                     SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
-            // Bit 0x2 of ProjectileType turns on a warning area. It is checked after buffs are
+            // The BULLET bit of ProjectileType turns on a warning area. It is checked after buffs are
             // attached because the area shape comes from the bullet's Attack-type buff.
-            if((bullet.config.ProjectileType & 0x2)>0)
+            if((bullet.config.ProjectileType & (int)ProjectileType.BULLET)>0)
             {
                 WarnComponent warn = source.GetComponent<WarnComponent>();
                 //可显示扇形警示区域

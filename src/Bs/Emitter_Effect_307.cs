@@ -48,10 +48,6 @@ namespace Bs
                     SkillExecutor.ExecuteBuff(source, bullet, buffs.buffs[i]);
                 }
             }
-         
-            return;
-         
-            
         }
 
         public override void ExecuteBuff(BaseEntity source, BaseEntity target, SkillInfo skill,EffectConfig effect)
