@@ -33,7 +33,7 @@ public class BuyProductCmd : MsgCmd
                 {
                     OrderInfo o = new OrderInfo();
                     o.cp_order = orderId;
-                    o.sp_order = arr[2];
+                    o.sp_order = arr[2].ToString();
                     o.game_status = OrderState.Delivery;
                     o.goods_name = productId;
                     app.appData.accountInfo.orders.Add(o);

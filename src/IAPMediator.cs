@@ -38,7 +38,7 @@ public class IAPMediator : BaseMediator
         app.touchSystem.Regist(Btn5, Btn5Click);
         app.touchSystem.Regist(BtnClose, BtnCloseClick);
         app.touchSystem.Regist(BtnLeave, BtnCloseClick);
-        input.onValueChanged.AddListener(OnInputFieldValueChange);
+        input.onValueChanged.AddListener(OnInputFieldValueChang);
 
         for (int i = 0; i < products.Count; i++)
         {
@@ -60,7 +60,7 @@ public class IAPMediator : BaseMediator
         return base.DoStop();
     }
 
-    private void OnInputFieldValueChange(string inputInfo)
+    private void OnInputFieldValueChang(string inputInfo)
     {
         if (inputInfo == "0")
         {

@@ -1,6 +1,7 @@
 using RSG;
 using System;
 using System.Collections.Generic;
+using System.Numerics;
 using UnityEngine;
 
 public class IAPProductCmd : MsgCmd
@@ -70,7 +71,7 @@ public class IAPProductCmd : MsgCmd
                         {
                             RewardInfo r = new RewardInfo();
                             r.ItemId = b.ItemId;
-                            r.Count = b.ItemNum;
+                            r.Count = (BigInteger)b.ItemNum;
                             r.Level = b.Level;
                             r.Quality = b.Quality;
                             rewards.Add(r);
@@ -80,19 +81,19 @@ public class IAPProductCmd : MsgCmd
                 int mul = 1;
                 RewardInfo info = new RewardInfo();
                 info.ItemId = 20006;
-                info.Count = 3 * mul;
+                info.Count = (BigInteger)(3 * mul);
                 info.Level = 0;
                 info.Quality = 0;
                 rewards.Add(info);
                 info = new RewardInfo();
                 info.ItemId = 20002;
-                info.Count = 5 * mul;
+                info.Count = (BigInteger)(5 * mul);
                 info.Level = 0;
                 info.Quality = 0;
                 rewards.Add(info);
                 info = new RewardInfo();
                 info.ItemId = 20001;
-                info.Count = 3 * mul;
+                info.Count = (BigInteger)(3 * mul);
                 info.Level = 0;
                 info.Quality = 0;
                 rewards.Add(info);
@@ -102,9 +103,9 @@ public class IAPProductCmd : MsgCmd
                 break;
             case "product_2":
                 app.appData.roleData.roles.ForEach(r => {
-                    if (r.status < (int)ROLE_STATU.UNLOCK)
+                    if (r.status < 2)
                     {
-                        r.status = (int)ROLE_STATU.UNLOCK;
+                        r.status = 2;
                         r.commit();
                     }
                 });
@@ -147,7 +148,7 @@ public class IAPProductCmd : MsgCmd
                 if (b.ItemId != 0)
                 {
                     r.ItemId = b.ItemId;
-                    r.Count = b.ItemNum;
+                    r.Count = (BigInteger)b.ItemNum;
                     r.Level = b.Level;
                     r.Quality = b.Quality;
                     data.rewardList.Add(r);

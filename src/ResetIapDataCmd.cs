@@ -30,9 +30,9 @@ public class ResetIapDataCmd : MsgCmd
                         Log.Invoke("解锁英雄");
                         app.appData.roleData.roles.ForEach(r =>
                         {
-                            if (r.status < (int)ROLE_STATU.UNLOCK)
+                            if (r.status < 2)
                             {
-                                r.status = (int)ROLE_STATU.UNLOCK;
+                                r.status = 2;
                                 r.commit();
                             }
                         });
